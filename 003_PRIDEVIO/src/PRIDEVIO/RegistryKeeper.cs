@@ -1,0 +1,177 @@
+using System;
+using Microsoft.Win32;
+
+
+namespace PRIDEVIO
+{
+    class RegistryKeeper
+    {
+        private static RegistryKeeper instance;
+
+        private RegistryKey m_regKey;
+        public bool IsOpen;
+
+        private RegistryKeeper()
+        {
+            Open();
+        }
+
+
+        public static RegistryKeeper GetInstance()
+        {
+            if (instance == null)
+               {
+                   instance = new RegistryKeeper();
+               }
+            return instance;
+        }
+
+        private bool Open()
+        {
+            if (IsOpen)
+            {
+                return true;
+            }
+
+            try
+            {
+                m_regKey = Registry.LocalMachine.OpenSubKey(ProjectSettings.BaseKeyName, true);
+
+                // Key doesn't exist. Create it.
+                if(m_regKey==null)
+                {
+                    m_regKey = Registry.LocalMachine.CreateSubKey(ProjectSettings.BaseKeyName);
+                }
+
+                if(m_regKey != null)
+                    IsOpen = true;
+
+            }
+            catch (System.Exception)
+            {
+                //Some evil stuff happened!
+            }
+
+            return IsOpen;
+        }
+
+        private void Close()
+        {
+            if (!IsOpen)
+               { return; }
+
+           m_regKey.Close();
+           IsOpen = false;
+        }
+
+        public bool ReadValue(string value, ref UInt32 data)
+        {
+            if (!IsOpen)
+               {
+                   Open();
+               }
+
+               object o = m_regKey.GetValue(value);
+               if ((o != null) && (o is System.Int32))
+               {
+                   data = System.Convert.ToUInt32(o);
+                   return true;
+               }
+            return false;
+        }
+
+
+
+        public bool SetValue(string value, UInt32 data)
+        {
+            if (!IsOpen)
+            {
+                Open();
+            }
+
+            try
+            {
+                m_regKey.SetValue(value, data, Microsoft.Win32.RegistryValueKind.DWord);
+            }
+            catch (System.Exception )
+            {
+                //Some evil stuff happened!
+                return false;
+            }
+
+            return true;
+        }
+
+        public bool ReadValue(string value, ref UInt64 data)
+        {
+            if (!IsOpen)
+            {
+                Open();
+            }
+
+            object o = m_regKey.GetValue(value);
+            if ((o != null) && (o is System.Int64))
+            {
+                data = System.Convert.ToUInt64(o);
+                return true;
+            }
+            return false;
+        }
+
+        public bool SetValue(string value, UInt64 data)
+        {
+            if (!IsOpen)
+            {
+                Open();
+            }
+
+            try
+            {
+                m_regKey.SetValue(value, data, Microsoft.Win32.RegistryValueKind.QWord);
+            }
+            catch (System.Exception)
+            {
+                //Some evil stuff happened!
+                return false;
+            }
+
+            return true;
+        }
+
+        public bool ReadValue(string value, ref String data)
+        {
+            if (!IsOpen)
+            {
+                Open();
+            }
+
+            object o = m_regKey.GetValue(value);
+            if ((o != null) && (o is System.String))
+            {
+                data = (string)o;
+                return true;
+            }
+            return false;
+        }
+
+        public bool SetValue(string value, string data)
+        {
+            if (!IsOpen)
+            {
+                Open();
+            }
+
+            try
+            {
+                m_regKey.SetValue(value, data, Microsoft.Win32.RegistryValueKind.String);
+            }
+            catch (System.Exception)
+            {
+                //Some evil stuff happened!
+                return false;
+            }
+
+            return true;
+        }
+    }
+}
