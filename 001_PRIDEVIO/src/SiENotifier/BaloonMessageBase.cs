@@ -110,7 +110,7 @@ namespace SiENotifier
         public override void ShowMessage(ref NotifyIcon _ni, Object[] MyParams)
         {
             // Throttles the reminder to once per 6 hours: one shown at 09:00 allows the next at
-            // 15:00. A Tag that is not a DateTime counts as just shown.
+            // 15:00. A Tag that is not a DateTime counts as never shown.
             TimeSpan TimeToExpire = TimeSpan.FromHours(6);
             DateTime LastMessageTime;
             try
@@ -119,7 +119,7 @@ namespace SiENotifier
             }
             catch (Exception)
             {
-                LastMessageTime = DateTime.Now;
+                LastMessageTime = DateTime.MinValue;
             }
             if (LastMessageTime.Add(TimeToExpire) <= DateTime.Now)
             {

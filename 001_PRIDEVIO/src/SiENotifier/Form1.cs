@@ -95,7 +95,7 @@ namespace SiENotifier
                 }
 
                 BMTrustedDevice connected = new BMTrustedDevice();
-                connected.ShowMessage(ref notifyIcon1, null);
+                Invoke(new MethodInvoker(() => connected.ShowMessage(ref notifyIcon1, null)));
             }
         }
 
@@ -103,6 +103,11 @@ namespace SiENotifier
         {
             replyHGlobal = IntPtr.Zero;
             replySizeBytes = 0;
+
+            // The pipe server calls in on its own thread, and the tray icon answers only on the
+            // window's thread; the trusted-device test runs on in the pipe's thread.
+            if (InvokeRequired && !szMessage.StartsWith(SiEPipeMessages.SiEMessageTdApp))
+                return (int)Invoke(new SiENativeImports.ProcessMessageDelegate(ProcessServiceNotification), szMessage, replyHGlobal, replySizeBytes);
            
             string[] message = szMessage.Split(':');
             uint removable = 0;

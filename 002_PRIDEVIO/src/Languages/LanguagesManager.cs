@@ -60,14 +60,7 @@ namespace Languages
 			}
 
 			string tempname = languageFile;
-			tempname = System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName;
-
-			int i = tempname.LastIndexOf('\\');
-			if (i >= 0)
-			{
-				tempname = tempname.Substring(0,i+1);
-				tempname += languageFile;			
-			}
+			tempname = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, languageFile.Replace('\\', Path.DirectorySeparatorChar));
 
 			return tempname;
 		}
