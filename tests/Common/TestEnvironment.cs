@@ -5,8 +5,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Gives the test process its own registry, pipe folder and drive folder, and the test language
-/// list, before any program code runs. Every test class derives from it.
+/// Gives the test process its own registry, pipe folder, drive folder, device log and "open" log,
+/// and the test language list, before any program code runs. Every test class derives from it.
 /// </summary>
 public abstract class TestEnvironment
 {
@@ -19,7 +19,11 @@ public abstract class TestEnvironment
         Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
         Environment.SetEnvironmentVariable("SIE_PIPE_DIR", Path.Combine(Root, "pipes"));
         Environment.SetEnvironmentVariable("SIE_DRIVES_DIR", Drives);
+        Environment.SetEnvironmentVariable("SIE_DEVICE_LOG", Path.Combine(Root, "devices.db"));
+        Environment.SetEnvironmentVariable("SIE_OPEN_LOG", Path.Combine(Root, "opened.txt"));
         string baseDir = AppDomain.CurrentDomain.BaseDirectory;
+        // stubs/explorer, where a test project ships it, opens what the console hands the shell
+        Environment.SetEnvironmentVariable("PATH", baseDir + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
         foreach (string file in Directory.GetFiles(Path.Combine(baseDir, "testdata", "languages")))
             File.Copy(file, Path.Combine(baseDir, "languages", Path.GetFileName(file)), true);
     }

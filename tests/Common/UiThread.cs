@@ -73,8 +73,11 @@ public sealed class UiThread<TForm> where TForm : Form
     {
         return thread.Join(timeout);
     }
+}
 
-    /// <summary>Reads a private field of the form or of an object it holds.</summary>
+public static class Private
+{
+    /// <summary>Reads a private field of a form or of an object it holds.</summary>
     public static T Field<T>(object owner, string name)
     {
         return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(owner);

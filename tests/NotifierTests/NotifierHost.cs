@@ -18,7 +18,7 @@ public sealed class NotifierHost : TestEnvironment, IDisposable
 
     public NotifyIcon Icon
     {
-        get { return UiThread<Form1>.Field<NotifyIcon>(Ui.Form, "notifyIcon1"); }
+        get { return Private.Field<NotifyIcon>(Ui.Form, "notifyIcon1"); }
     }
 
     /// <summary>Sends one line as the service does; the reply comes once the notifier handled it.</summary>
@@ -40,7 +40,7 @@ public sealed class NotifierHost : TestEnvironment, IDisposable
 
     public void Exit()
     {
-        Ui.Do(f => UiThread<Form1>.Field<ToolStripMenuItem>(f, "toolStripMenuItem2").PerformClick());
+        Ui.Do(f => Private.Field<ToolStripMenuItem>(f, "toolStripMenuItem2").PerformClick());
     }
 
     public void Dispose()

@@ -80,9 +80,9 @@ public class NotifierMessageTests : TestEnvironment, IClassFixture<NotifierHost>
         Assert.NotSame(noNetwork, notifier.Ui.Read(f => notifier.Icon.Icon));
 
         notifier.Send("sie_get_rights:x");
-        Assert.True(notifier.Ui.Read(f => UiThread<SiENotifier.Form1>.Field<System.Timers.Timer>(f, "smallBlinkTimer").Enabled));
+        Assert.True(notifier.Ui.Read(f => Private.Field<System.Timers.Timer>(f, "smallBlinkTimer").Enabled));
         System.Threading.Thread.Sleep(2500);
-        Assert.False(notifier.Ui.Read(f => UiThread<SiENotifier.Form1>.Field<System.Timers.Timer>(f, "smallBlinkTimer").Enabled));
+        Assert.False(notifier.Ui.Read(f => Private.Field<System.Timers.Timer>(f, "smallBlinkTimer").Enabled));
     }
 
     [Fact]

@@ -1,4 +1,8 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
 using Microsoft.Win32;
 using PRIDEVIO;
 using Xunit;
@@ -34,8 +38,41 @@ public class NotifierStartTests : TestEnvironment
         using (var notifier = new NotifierHost())
         {
             Assert.True(notifier.Ui.Read(f => notifier.Icon.Visible));
-            Assert.Equal("PRIDEVIO Settings", notifier.Ui.Read(f => UiThread<SiENotifier.Form1>.Field<System.Windows.Forms.ToolStripMenuItem>(f, "toolStripMenuItem1").Text));
-            Assert.Equal("Exit", notifier.Ui.Read(f => UiThread<SiENotifier.Form1>.Field<System.Windows.Forms.ToolStripMenuItem>(f, "toolStripMenuItem2").Text));
+            Assert.Equal("PRIDEVIO Settings", notifier.Ui.Read(f => Private.Field<System.Windows.Forms.ToolStripMenuItem>(f, "toolStripMenuItem1").Text));
+            Assert.Equal("Exit", notifier.Ui.Read(f => Private.Field<System.Windows.Forms.ToolStripMenuItem>(f, "toolStripMenuItem2").Text));
+        }
+    }
+
+    [Fact]
+    public void SettingsEntryStartsTheConsole()
+    {
+        // Program.Main makes the notifier's folder the working folder
+        Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+        using (var notifier = new NotifierHost())
+            notifier.Ui.Do(f => Private.Field<System.Windows.Forms.ToolStripMenuItem>(f, "toolStripMenuItem1").PerformClick());
+        try
+        {
+            // the console's Devices page serves this pipe once it runs
+            for (int i = 0; i < 300 && SiENativeImports.SieSendPipeRequest("settings-console", "ping", null) != 0; i++)
+                Thread.Sleep(100);
+            Assert.Equal(0, SiENativeImports.SieSendPipeRequest("settings-console", "ping", null));
+        }
+        finally
+        {
+            foreach (Process process in Process.GetProcesses().Where(p => CommandLine(p.Id).Contains("SIESettings.exe")))
+                process.Kill();
+        }
+    }
+
+    private static string CommandLine(int process)
+    {
+        try
+        {
+            return File.ReadAllText("/proc/" + process + "/cmdline");
+        }
+        catch (Exception)
+        {
+            return "";
         }
     }
 

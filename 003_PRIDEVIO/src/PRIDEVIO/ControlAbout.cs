@@ -248,12 +248,12 @@ namespace PRIDEVIO
 
         private void PurchaseButton_Click(object sender, System.EventArgs e)
         {
-            System.Diagnostics.Process.Start(ProjectSettings.ApplicationPurchaseLink);
+            System.Diagnostics.Process.Start("explorer", ProjectSettings.ApplicationPurchaseLink);
         }
 
         private void pictureBox1_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(@"http://www.dorteno.com");
+            System.Diagnostics.Process.Start("explorer", @"http://www.dorteno.com");
         }
 
         private void tabPageAbout_Click(object sender, EventArgs e)
@@ -300,12 +300,12 @@ namespace PRIDEVIO
 
         private void OnlineLinkLabel_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(ProjectSettings.OnlineHelpLink);
+            System.Diagnostics.Process.Start("explorer", ProjectSettings.OnlineHelpLink);
         }
 
         private void FAQLinkLabel_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(ProjectSettings.FAQLink);
+            System.Diagnostics.Process.Start("explorer", ProjectSettings.FAQLink);
         }
 
         private void HelpButton_Click(object sender, EventArgs e)

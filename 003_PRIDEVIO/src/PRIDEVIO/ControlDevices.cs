@@ -147,7 +147,7 @@ namespace PRIDEVIO
         /// ("Maker", 0x1A) gives "Maker (001A)", (null, 0x1A) gives "001A", and ("", 0) gives
         /// "0000". An id over 0xFFFF shows more than four digits.
         /// </summary>
-        private string GetPidVidDisplay(string name, UInt32 id)
+        internal static string GetPidVidDisplay(string name, UInt32 id)
         {
             string szText = "";
             if (name != null && name.Length > 0)
@@ -566,10 +566,10 @@ namespace PRIDEVIO
 
             string szLetters = us.deviceLetters;
 
-            // Opens one shell window per drive letter. For example, "EF" opens E:\ and F:\.
+            // Opens one Explorer window per drive letter. For example, "EF" opens E: and F:.
             for (int i = 0; i < szLetters.Length; i++)
             {
-                System.Diagnostics.ProcessStartInfo psi = new ProcessStartInfo(szLetters[i] + @":\");
+                System.Diagnostics.ProcessStartInfo psi = new ProcessStartInfo("explorer", szLetters[i] + ":");
 
                 psi.UseShellExecute = true;
                 psi.Verb = "open";

@@ -12,6 +12,7 @@ using Languages;
 using SplashScreen;
 
 using ZedGraph;
+using Label = System.Windows.Forms.Label;
 using System.Collections.Generic;
 using System.ServiceProcess;
 

@@ -280,6 +280,7 @@ namespace PRIDEVIO
         {
             WinXpStyle.FormLoad(sender, e, this);
             this.loadPositionAndSize();
+            ((ControlAbout)this.userControls[3]).AutoCheckForUpdates();
         }
 
 		void loadPositionAndSize()
@@ -318,6 +319,8 @@ namespace PRIDEVIO
 
 		    // se asigura ca incarcam o fereastra in limitele rezolutiei curente
 		    // altfel am putea incarca o pozitie necunoscuta utilizatorului
+		    // The saved position wins over the designer's centering, which mono applies after Load.
+		    this.StartPosition = FormStartPosition.Manual;
 		    Screen primaryScreen = Screen.PrimaryScreen;
             Rectangle workingArea = primaryScreen.WorkingArea;
 

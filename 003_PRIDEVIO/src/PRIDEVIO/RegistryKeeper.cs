@@ -26,12 +26,11 @@ namespace PRIDEVIO
             return instance;
         }
 
+        // Mono keeps one state per key name for all its handles, and a handle of the same key closed
+        // elsewhere ends this one: the key is opened anew for each use.
         private bool Open()
         {
-            if (IsOpen)
-            {
-                return true;
-            }
+            Close();
 
             try
             {
@@ -66,10 +65,7 @@ namespace PRIDEVIO
 
         public bool ReadValue(string value, ref UInt32 data)
         {
-            if (!IsOpen)
-               {
-                   Open();
-               }
+            Open();
 
                object o = m_regKey.GetValue(value);
                if ((o != null) && (o is System.Int32))
@@ -84,14 +80,12 @@ namespace PRIDEVIO
 
         public bool SetValue(string value, UInt32 data)
         {
-            if (!IsOpen)
-            {
-                Open();
-            }
+            Open();
 
             try
             {
-                m_regKey.SetValue(value, data, Microsoft.Win32.RegistryValueKind.DWord);
+                // A DWORD is kept as an Int32, which ReadValue expects back.
+                m_regKey.SetValue(value, unchecked((int)data), Microsoft.Win32.RegistryValueKind.DWord);
             }
             catch (System.Exception )
             {
@@ -104,10 +98,7 @@ namespace PRIDEVIO
 
         public bool ReadValue(string value, ref UInt64 data)
         {
-            if (!IsOpen)
-            {
-                Open();
-            }
+            Open();
 
             object o = m_regKey.GetValue(value);
             if ((o != null) && (o is System.Int64))
@@ -120,10 +111,7 @@ namespace PRIDEVIO
 
         public bool SetValue(string value, UInt64 data)
         {
-            if (!IsOpen)
-            {
-                Open();
-            }
+            Open();
 
             try
             {
@@ -140,10 +128,7 @@ namespace PRIDEVIO
 
         public bool ReadValue(string value, ref String data)
         {
-            if (!IsOpen)
-            {
-                Open();
-            }
+            Open();
 
             object o = m_regKey.GetValue(value);
             if ((o != null) && (o is System.String))
@@ -156,10 +141,7 @@ namespace PRIDEVIO
 
         public bool SetValue(string value, string data)
         {
-            if (!IsOpen)
-            {
-                Open();
-            }
+            Open();
 
             try
             {

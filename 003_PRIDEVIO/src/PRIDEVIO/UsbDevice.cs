@@ -36,6 +36,13 @@ namespace PRIDEVIO
         public string deviceLetters;
         public int m_deviceConnectionMode;
 
+        /// <summary>Where the device is plugged, as column 20 of GET:LISTALL tells.</summary>
+        public enum ConnectionModes
+        {
+            Local = 0,
+            RemoteDesktop = 1
+        }
+
         /// <summary>
         /// Equals defers to the == operator so both agree; List lookups such as Contains and
         /// IndexOf match devices by vendor, product and serial.
