@@ -59,16 +59,18 @@ public class NotifierStartTests : TestEnvironment
         }
         finally
         {
-            foreach (Process process in Process.GetProcesses().Where(p => CommandLine(p.Id).Contains("SIESettings.exe")))
+            // the console this test started: it has this test's pipe folder
+            string pipes = "SIE_PIPE_DIR=" + Environment.GetEnvironmentVariable("SIE_PIPE_DIR") + "\0";
+            foreach (Process process in Process.GetProcesses().Where(p => Read(p.Id, "cmdline").Contains("SIESettings.exe") && Read(p.Id, "environ").Contains(pipes)))
                 process.Kill();
         }
     }
 
-    private static string CommandLine(int process)
+    private static string Read(int process, string file)
     {
         try
         {
-            return File.ReadAllText("/proc/" + process + "/cmdline");
+            return File.ReadAllText("/proc/" + process + "/" + file);
         }
         catch (Exception)
         {

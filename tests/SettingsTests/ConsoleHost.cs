@@ -20,6 +20,9 @@ public sealed class ConsoleHost : TestEnvironment, IDisposable
 
     public ConsoleHost()
     {
+        // Texts register with the one language manager of the process, the first window keeping
+        // each: every window here starts them afresh, as a program of its own would.
+        Private.Field<System.Collections.Hashtable>(Languages.LanguagesManager.GetInstance(), "m_RegisteredItems").Clear();
         Answer = form =>
         {
             if (!(form is SiEMessageBox))

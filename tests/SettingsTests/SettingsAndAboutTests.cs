@@ -57,10 +57,7 @@ public class SettingsAndAboutTests : TestEnvironment, IClassFixture<ServiceStand
                 console.ShowPage(2);
                 console.Ui.Do(f => Private.Field<ComboBox>(console.Page<ControlSettings>(), "comboLanguages").SelectedIndex = 1);
                 console.Apply();
-                // the first window of this test run holds the registration of each text
-                var registered = Private.Field<System.Collections.Hashtable>(LanguagesManager.GetInstance(), "m_RegisteredItems");
-                Assert.Equal("Test refresh", console.Ui.Read(f => Private.Field<Control>(registered["Main.btn_refresh"], "ctrl_item").Text));
-                Assert.Equal("TE", LanguagesManager.GetInstance().GetSelectedLang());
+                Assert.Equal("Test refresh", console.Ui.Read(f => Private.Field<Button>(console.Page<ControlDevices>(), "buttonRefresh").Text));
             }
             Assert.Equal(new[] { "language:1" }, notifier);
         }

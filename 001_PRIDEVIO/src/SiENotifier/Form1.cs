@@ -105,9 +105,19 @@ namespace SiENotifier
             replySizeBytes = 0;
 
             // The pipe server calls in on its own thread, and the tray icon answers only on the
-            // window's thread; the trusted-device test runs on in the pipe's thread.
-            if (InvokeRequired && !szMessage.StartsWith(SiEPipeMessages.SiEMessageTdApp))
-                return (int)Invoke(new SiENativeImports.ProcessMessageDelegate(ProcessServiceNotification), szMessage, replyHGlobal, replySizeBytes);
+            // window's thread; the trusted-device test runs on in the pipe's thread. The window is
+            // made anew once as it first paints: a line that comes meanwhile waits for it.
+            for (int attempt = 0; InvokeRequired && !szMessage.StartsWith(SiEPipeMessages.SiEMessageTdApp); attempt++)
+            {
+                try
+                {
+                    return (int)Invoke(new SiENativeImports.ProcessMessageDelegate(ProcessServiceNotification), szMessage, replyHGlobal, replySizeBytes);
+                }
+                catch (InvalidOperationException) when (!IsHandleCreated && attempt < 250)
+                {
+                    Thread.Sleep(20);
+                }
+            }
            
             string[] message = szMessage.Split(':');
             uint removable = 0;
