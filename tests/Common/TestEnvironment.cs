@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -26,5 +27,17 @@ public abstract class TestEnvironment
         Environment.SetEnvironmentVariable("PATH", baseDir + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
         foreach (string file in Directory.GetFiles(Path.Combine(baseDir, "testdata", "languages")))
             File.Copy(file, Path.Combine(baseDir, "languages", Path.GetFileName(file)), true);
+    }
+
+    /// <summary>Waits up to ten seconds for a condition that another thread or process makes true.</summary>
+    protected static bool Eventually(Func<bool> condition)
+    {
+        for (int i = 0; i < 100; i++)
+        {
+            if (condition())
+                return true;
+            Thread.Sleep(100);
+        }
+        return false;
     }
 }

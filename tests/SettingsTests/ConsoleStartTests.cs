@@ -133,15 +133,4 @@ public class ConsoleStartTests : TestEnvironment, IClassFixture<ServiceStandIn>
             Assert.True(Eventually(() => console.Ui.Read(f => devices.Enabled && reporting.Enabled)));
         }
     }
-
-    private static bool Eventually(Func<bool> condition)
-    {
-        for (int i = 0; i < 100; i++)
-        {
-            if (condition())
-                return true;
-            Thread.Sleep(100);
-        }
-        return false;
-    }
 }

@@ -115,7 +115,7 @@ public class DevicesPageTests : TestEnvironment, IDisposable
         var edit = new UiThread<EditUsbDescription>(() => new EditUsbDescription(device));
         edit.Do(f =>
         {
-            Private.Field<TextBox>(f, "DescriptionTextBox").Text = "Backup stick";
+            Private.Field<TextBox>(f, "EntryTextBox").Text = "Backup stick";
             Private.Field<Button>(f, "OkButton").PerformClick();
         });
         Assert.True(edit.Ended(TimeSpan.FromSeconds(10)));
@@ -182,16 +182,5 @@ public class DevicesPageTests : TestEnvironment, IDisposable
         Assert.Equal(2, console.Ui.Read(f => log.VirtualListSize));
         Assert.Equal(new[] { "Old Phone", "Attached", "Old Phone", "Detached" },
             console.Ui.Read(f => new[] { log.Items[0].SubItems[1].Text, log.Items[0].SubItems[7].Text, log.Items[1].SubItems[1].Text, log.Items[1].SubItems[7].Text }));
-    }
-
-    private static bool Eventually(Func<bool> condition)
-    {
-        for (int i = 0; i < 100; i++)
-        {
-            if (condition())
-                return true;
-            Thread.Sleep(100);
-        }
-        return false;
     }
 }

@@ -27,8 +27,7 @@ public sealed class ServiceStandIn : TestEnvironment, IDisposable
     public void Start()
     {
         process = Mono(null, true);
-        for (int i = 0; i < 200 && !Answers; i++)
-            Thread.Sleep(100);
+        Eventually(() => Answers);
     }
 
     public void Stop()

@@ -148,7 +148,7 @@ public class SettingsAndAboutTests : TestEnvironment, IClassFixture<ServiceStand
                 if (!typed)
                 {
                     typed = true;
-                    Private.Field<TextBox>(form, "SerialTextBox").Text = "ABCD-1234";
+                    Private.Field<TextBox>(form, "EntryTextBox").Text = "ABCD-1234";
                     form.BeginInvoke(new MethodInvoker(Private.Field<Button>(form, "OkButton").PerformClick));
                     return false;
                 }
@@ -162,8 +162,7 @@ public class SettingsAndAboutTests : TestEnvironment, IClassFixture<ServiceStand
             Assert.Equal("PRIDEVIO - the trial period has expired", console.Ui.Read(f => f.Text));
 
             console.Ui.Do(f => Private.Field<Button>(about, "PurchaseButton").PerformClick());
-            for (int i = 0; i < 50 && !File.Exists(opened); i++)
-                Thread.Sleep(100);
+            Assert.True(Eventually(() => File.Exists(opened)));
             Assert.Contains("open " + ProjectSettings.ApplicationPurchaseLink, File.ReadAllText(opened));
         }
     }
@@ -178,9 +177,7 @@ public class SettingsAndAboutTests : TestEnvironment, IClassFixture<ServiceStand
             using (var console = new ConsoleHost())
             {
                 Assert.True(new LiveUpdaterRegistry().IsAutoUpdateEnabled());
-                for (int i = 0; i < 100 && new LiveUpdaterRegistry().IsTimeForUpdate(); i++)
-                    Thread.Sleep(100);
-                Assert.False(new LiveUpdaterRegistry().IsTimeForUpdate());
+                Assert.True(Eventually(() => !new LiveUpdaterRegistry().IsTimeForUpdate()));
 
                 ControlAbout about = console.Page<ControlAbout>();
                 console.Call(about, "buttonCheckForUpdates_Click", null, EventArgs.Empty);

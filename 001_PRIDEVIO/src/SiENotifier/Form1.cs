@@ -15,6 +15,8 @@ namespace SiENotifier
         private Factory<string, BaloonMessageBase> factory;
         private Mutex m_applicationMutex;
         private GCHandle keepAliveServiceNotificationDelegate;
+        // Hands work to the window's thread: the window itself is made anew once as it first paints.
+        private readonly Control windowThread = new Control();
 
         private static uint NOTIFIER_CLOSE_MSG = RegisterWindowMessage("sie_close_notifier");
         private static uint NOTIFIER_LANG_MSG = RegisterWindowMessage("sie_languages");
@@ -34,6 +36,7 @@ namespace SiENotifier
         public Form1(Mutex applicationMutex)
         {
             InitializeComponent();          
+            windowThread.CreateControl();
             m_applicationMutex = applicationMutex;
 
             Icon = Properties.Resources.sie_main;
@@ -95,7 +98,7 @@ namespace SiENotifier
                 }
 
                 BMTrustedDevice connected = new BMTrustedDevice();
-                Invoke(new MethodInvoker(() => connected.ShowMessage(ref notifyIcon1, null)));
+                windowThread.Invoke(new MethodInvoker(() => connected.ShowMessage(ref notifyIcon1, null)));
             }
         }
 
@@ -105,19 +108,9 @@ namespace SiENotifier
             replySizeBytes = 0;
 
             // The pipe server calls in on its own thread, and the tray icon answers only on the
-            // window's thread; the trusted-device test runs on in the pipe's thread. The window is
-            // made anew once as it first paints: a line that comes meanwhile waits for it.
-            for (int attempt = 0; InvokeRequired && !szMessage.StartsWith(SiEPipeMessages.SiEMessageTdApp); attempt++)
-            {
-                try
-                {
-                    return (int)Invoke(new SiENativeImports.ProcessMessageDelegate(ProcessServiceNotification), szMessage, replyHGlobal, replySizeBytes);
-                }
-                catch (InvalidOperationException) when (!IsHandleCreated && attempt < 250)
-                {
-                    Thread.Sleep(20);
-                }
-            }
+            // window's thread; the trusted-device test runs on in the pipe's thread.
+            if (windowThread.InvokeRequired && !szMessage.StartsWith(SiEPipeMessages.SiEMessageTdApp))
+                return (int)windowThread.Invoke(new SiENativeImports.ProcessMessageDelegate(ProcessServiceNotification), szMessage, replyHGlobal, replySizeBytes);
            
             string[] message = szMessage.Split(':');
             uint removable = 0;

@@ -40,6 +40,8 @@ namespace PRIDEVIO
                 comboLanguages.Items.Add(language);
             if (lm.GetCurrentLang() < comboLanguages.Items.Count)
                 comboLanguages.SelectedIndex = lm.GetCurrentLang();
+            // The texts the window and its pages registered so far take the current language.
+            lm.TranslateAll();
         }
 
         private static void Translated(Control control, string group, string item)
