@@ -17,6 +17,7 @@ public sealed class ConsoleHost : TestEnvironment, IDisposable
     public readonly List<string> Messages = new List<string>();
     public Func<Form, bool> Answer;
     private readonly HashSet<Form> answered = new HashSet<Form>();
+    private volatile bool ended;
 
     public ConsoleHost()
     {
@@ -43,6 +44,11 @@ public sealed class ConsoleHost : TestEnvironment, IDisposable
 
     private void AnswerDialogs(object sender, EventArgs e)
     {
+        if (ended)
+        {
+            ((Timer)sender).Stop();
+            return;
+        }
         foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
         {
             if (form.Visible && !(form is MainForm) && !answered.Contains(form) && Answer(form))
@@ -96,6 +102,10 @@ public sealed class ConsoleHost : TestEnvironment, IDisposable
 
     public void Dispose()
     {
+        ended = true;
+        // Application.Exit from a dialog (the update's Run) leaves mono's loop waiting with no window
+        if (Ui.Form.IsDisposed)
+            return;
         if (!Ui.Ended(TimeSpan.Zero))
             Ui.Do(f => f.Close());
         Ui.Ended(TimeSpan.FromSeconds(10));

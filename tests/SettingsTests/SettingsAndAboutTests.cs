@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -168,10 +171,15 @@ public class SettingsAndAboutTests : TestEnvironment, IClassFixture<ServiceStand
     }
 
     [Fact]
-    public void UpdateCheckRunsAtStartWhenDueAndOnDemandTellingWhyItFailed()
+    public void UpdateCheckRunsAtStartWhenDueAndOnDemandDownloadsAndRunsANewerVersion()
     {
+        int port = FreePort();
+        IWebProxy proxy = WebRequest.DefaultWebProxy;
+        // what http_proxy does for the console: the update links reach the update server's stand-in
+        WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
         new LiveUpdaterRegistry().SetAutoUpdateEnabled(true);
         new LiveUpdaterRegistry().SetDate(-1);
+        string saved = null;
         try
         {
             using (var console = new ConsoleHost())
@@ -182,14 +190,88 @@ public class SettingsAndAboutTests : TestEnvironment, IClassFixture<ServiceStand
                 ControlAbout about = console.Page<ControlAbout>();
                 console.Call(about, "buttonCheckForUpdates_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { "The update server could not be reached." }, console.TakeMessages());
+                using (new UpdateServer("1.0.0.1", port))
+                    console.Call(about, "buttonCheckForUpdates_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "You have the latest version." }, console.TakeMessages());
 
                 console.Ui.Do(f => Private.Field<CheckBox>(about, "cbAutoCheckForUpdates").Checked = false);
                 Assert.False(new LiveUpdaterRegistry().IsAutoUpdateEnabled());
+
+                string installer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "InstallerStandIn.exe");
+                string offered = null;
+                Func<Form, bool> messages = console.Answer;
+                console.Answer = form =>
+                {
+                    var update = form as SelleTix.DownloadUpdate;
+                    if (update == null)
+                        return messages(form);
+                    Button download = Private.Field<Button>(update, "DownloadButton");
+                    if (download.Visible)
+                    {
+                        offered = Private.Field<Label>(update, "DownloadDescription").Text;
+                        download.PerformClick();
+                        return false;
+                    }
+                    saved = update.PathToSave;
+                    Button run = Private.Field<Button>(update, "CancelDownload");
+                    if (run.Text != "Run" || !File.Exists(saved) || new FileInfo(saved).Length != new FileInfo(installer).Length)
+                        return false;
+                    run.PerformClick();
+                    return true;
+                };
+                string opened = Environment.GetEnvironmentVariable("SIE_OPEN_LOG");
+                File.Delete(opened);
+                using (new UpdateServer("1.2.0.0", port))
+                {
+                    Button check = Private.Field<Button>(about, "buttonCheckForUpdates");
+                    console.Ui.Do(f => { check.Enabled = true; f.BeginInvoke(new MethodInvoker(check.PerformClick)); });
+                    Assert.True(Eventually(() => File.Exists(opened)));
+                }
+                Assert.Equal("A new version is available: version 1.2.0.0.", offered);
+                Assert.Equal(File.ReadAllBytes(installer), File.ReadAllBytes(saved));
+                Assert.Equal("installer started from " + Path.GetFullPath(saved), File.ReadAllText(opened).Trim());
+                Assert.True(Eventually(() => console.Ui.Form.IsDisposed));
             }
         }
         finally
         {
+            WebRequest.DefaultWebProxy = proxy;
             new LiveUpdaterRegistry().SetAutoUpdateEnabled(false);
+            if (saved != null)
+                File.Delete(saved);
+        }
+    }
+
+    private static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    /// <summary>The update server's stand-in, started as the README starts it.</summary>
+    private sealed class UpdateServer : IDisposable
+    {
+        private readonly Process process;
+
+        public UpdateServer(string version, int port)
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            process = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" {1} --port {2} --installer \"{3}\"",
+                Path.Combine(folder, "update-server"), version, port, Path.Combine(folder, "InstallerStandIn.exe")))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            process.StandardOutput.ReadLine();
+        }
+
+        public void Dispose()
+        {
+            process.Kill();
+            process.WaitForExit();
         }
     }
 }

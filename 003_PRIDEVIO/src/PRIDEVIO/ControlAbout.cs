@@ -186,10 +186,8 @@ namespace PRIDEVIO
             else
             {
                 DoUpdateDelegate d = DoUpdate;
-                if (this.Enabled)
-                {
-                    this.Invoke(d, new Object[] { versionAvailable });
-                }
+                // no test of this.Enabled: mono reports the page disabled while the wait window is shown
+                this.Invoke(d, new Object[] { versionAvailable });
             }
         }
 

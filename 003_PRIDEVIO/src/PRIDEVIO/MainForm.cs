@@ -411,7 +411,7 @@ namespace PRIDEVIO
 			{
 				if(userControls[i] is ControlReporting)
 				{
-					userControls[i].Show();
+					DisplayUserControl(i);
 					userCheckBoxes[i].Checked = true;
 					UsbDevice usb = device;
 					string serial = usb.serialNumber;
