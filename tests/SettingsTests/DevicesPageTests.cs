@@ -184,19 +184,9 @@ public class DevicesPageTests : TestEnvironment, IDisposable
             console.Ui.Read(f => new[] { log.Items[0].SubItems[1].Text, log.Items[0].SubItems[7].Text, log.Items[1].SubItems[1].Text, log.Items[1].SubItems[7].Text }));
 
         // Apply now acts on the page shown: trimming by days, 30
-        ComboBox trim = console.Ui.Read(f => Private.Field<ComboBox>(reporting, "selectTrimLogSettings"));
-        console.Ui.Do(f => trim.SelectedIndex = 1);
-        console.Call(reporting, "comboBox1_SelectionChangeCommitted", trim, EventArgs.Empty);
-        console.Ui.Do(f =>
-        {
-            Private.Field<ComboBox>(reporting, "selectUnits").SelectedIndex = 0;
-            Private.Field<TextBox>(reporting, "tbTrimValue").Text = "30";
-        });
-        console.Apply();
-        uint type = 0, days = 0;
-        RegistryKeeper.GetInstance().ReadValue("prune_type", ref type);
-        RegistryKeeper.GetInstance().ReadValue("prune_value", ref days);
+        ReportingPageTests.Trim(console, reporting, 1, 0, "30");
+        object[] stored = ReportingPageTests.Stored();
         RegistryKeeper.GetInstance().SetValue("prune_type", 0u);
-        Assert.Equal(new uint[] { 2, 30 }, new[] { type, days });
+        Assert.Equal(new object[] { 2, 30 }, stored);
     }
 }

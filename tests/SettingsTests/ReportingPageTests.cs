@@ -146,11 +146,11 @@ public class ReportingPageTests : TestEnvironment, IClassFixture<ReportingLog>, 
     public void TrimSettingsAreSavedByApplyAndShownInTheLargestWholeUnit()
     {
         Tab(3);
-        Trim(1, 1, "2");
+        Trim(console, page, 1, 1, "2");
         Assert.Equal(new object[] { 2, 14 }, Stored());
-        Trim(1, 0, "60");
+        Trim(console, page, 1, 0, "60");
         Assert.Equal(new object[] { 2, 60 }, Stored());
-        Trim(2, 1, "3");
+        Trim(console, page, 2, 1, "3");
         Assert.Equal(new object[] { 1, 3 * 1048576 }, Stored());
 
         using (var again = new ConsoleHost())
@@ -165,25 +165,26 @@ public class ReportingPageTests : TestEnvironment, IClassFixture<ReportingLog>, 
                 Private.Field<TextBox>(reporting, "tbTrimValue").Text
             }));
         }
-        Trim(0, 0, "");
+        Trim(console, page, 0, 0, "");
         Assert.Equal(new object[] { 0, 0 }, Stored());
     }
 
-    private void Trim(int type, int unit, string value)
+    /// <summary>Chooses a log trimming on a console's Reporting page as a user would and presses Apply.</summary>
+    internal static void Trim(ConsoleHost console, ControlReporting page, int type, int unit, string value)
     {
-        ComboBox types = Part<ComboBox>("selectTrimLogSettings");
+        ComboBox types = Private.Field<ComboBox>(page, "selectTrimLogSettings");
         console.Ui.Do(f => types.SelectedIndex = type);
         console.Call(page, "comboBox1_SelectionChangeCommitted", types, EventArgs.Empty);
         console.Ui.Do(f =>
         {
             if (type > 0)
-                Part<ComboBox>("selectUnits").SelectedIndex = unit;
-            Part<TextBox>("tbTrimValue").Text = value;
+                Private.Field<ComboBox>(page, "selectUnits").SelectedIndex = unit;
+            Private.Field<TextBox>(page, "tbTrimValue").Text = value;
         });
         console.Apply();
     }
 
-    private static object[] Stored()
+    internal static object[] Stored()
     {
         uint type = 9, value = 9;
         RegistryKeeper.GetInstance().ReadValue("prune_type", ref type);

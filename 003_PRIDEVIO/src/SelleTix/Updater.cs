@@ -72,7 +72,7 @@ namespace SelleTix
                 // Only the first line of the response is read. It is expected in the form
                 // H.M.R1.R2.
                 verOnServ = sreader.ReadLine();
-                // mono keeps the connection busy until the response closes, and the download needs both that a server allows
+                // mono keeps the connection busy until the response is closed, and the download needs both connections a server allows
                 resp.Close();
             }
             catch (System.IO.IOException iiox)
