@@ -14,7 +14,7 @@ namespace System.ServiceProcess
         Paused = 7
     }
 
-    public class ServiceController
+    public class ServiceController : System.ComponentModel.Component
     {
         public ServiceController(string name)
         {

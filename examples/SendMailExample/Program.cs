@@ -6,7 +6,7 @@ using SendMail_COMObject;
 // Usage: SendMailExample [smtp host] [recipient]
 class Program
 {
-    static void Main(string[] args)
+    static int Main(string[] args)
     {
         string server = args.Length > 0 ? args[0] : "localhost";
         string to = args.Length > 1 ? args[1] : "admin@example.org";
@@ -19,7 +19,16 @@ class Program
         string password;
         ((SendMail)mail).EncryptSmtpPass("secret", out password);
         mail.InitializeSMTP(server, "alerts", password, true);
-        mail.Send();
+        try
+        {
+            mail.Send();
+        }
+        catch (System.Net.Mail.SmtpException e)
+        {
+            Console.WriteLine("The SMTP server " + server + " did not take the alert: " + e.Message);
+            return 1;
+        }
         Console.WriteLine("Alert handed to the SMTP server " + server + " for " + to);
+        return 0;
     }
 }

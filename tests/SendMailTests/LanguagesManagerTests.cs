@@ -21,6 +21,10 @@ public class LanguagesManagerTests : TestEnvironment
         Assert.Equal(new[] { "English", "Test" }, manager.GetLanguages().Cast<object>().Select(l => l.ToString()));
         Assert.Equal("PRIDEVIO Settings", manager.Translate("SiENotifier", "MenuItemSettingAppString"));
         Assert.Equal("", manager.Translate("SiENotifier", "NoSuchItem"));
+
+        // a default language file may name an item twice: the first one counts
+        Assert.True(manager.LoadDefaultLanguage(1));
+        manager.Refresh();
     }
 
     [Fact]

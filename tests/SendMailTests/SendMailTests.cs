@@ -1,4 +1,5 @@
 using System;
+using System.Net.Mail;
 using SendMail_COMObject;
 using Xunit;
 
@@ -56,6 +57,18 @@ public class SendMailTests : TestEnvironment, IClassFixture<SmtpRecorder>
             mail.SetBody("plain", false);
         });
         Assert.Empty(server.Logins);
+    }
+
+    [Fact]
+    public void ARefusedAlertIsReportedToTheCaller()
+    {
+        Assert.ThrowsAny<SmtpException>(() => Send("", mail =>
+        {
+            mail.AddTo("nobody@example.org");
+            mail.SetSubject("s", true, false);
+            mail.SetBody("x", false);
+        }));
+        Assert.Empty(server.Messages);
     }
 
     [Fact]

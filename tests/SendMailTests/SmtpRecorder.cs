@@ -7,8 +7,8 @@ using System.Text;
 using System.Threading;
 
 /// <summary>
-/// A small SMTP server on the loopback port that App.config names. It offers AUTH LOGIN and keeps
-/// what each session sent: the login and the message text.
+/// A small SMTP server on the loopback port that App.config names. It offers AUTH LOGIN, refuses
+/// the mailbox nobody@, and keeps what each session sent: the login and the message text.
 /// </summary>
 public sealed class SmtpRecorder : IDisposable
 {
@@ -70,6 +70,10 @@ public sealed class SmtpRecorder : IDisposable
                     text.AppendLine(line);
                 lock (Messages) Messages.Add(text.ToString());
                 writer.WriteLine("250 kept");
+            }
+            else if (verb == "RCPT" && line.Contains("nobody@"))
+            {
+                writer.WriteLine("550 no such mailbox");
             }
             else if (verb == "QUIT")
             {

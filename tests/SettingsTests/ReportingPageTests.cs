@@ -140,6 +140,11 @@ public class ReportingPageTests : TestEnvironment, IClassFixture<ReportingLog>, 
         Assert.Equal(3, lines.Length);
         Assert.StartsWith("\"", lines[0]);
         Assert.EndsWith("\"SanDisk (0781)\",\"Cruzer (5567)\",\"SN-A\",\"" + Environment.UserName + "\",\"Attached\",\"\",\"\"", lines[0]);
+
+        // a folder no one may write in, root included: the error is shown
+        console.Ui.Do(f => Part<TextBox>("tbExportFileName").Text = "/sys/pridevio-log.csv");
+        console.Call(page, "btnLogExport_Click", null, EventArgs.Empty);
+        Assert.NotEqual("The device log was exported.", Assert.Single(console.TakeMessages()));
     }
 
     [Fact]
@@ -165,6 +170,9 @@ public class ReportingPageTests : TestEnvironment, IClassFixture<ReportingLog>, 
                 Private.Field<TextBox>(reporting, "tbTrimValue").Text
             }));
         }
+        // 4 GB is more than a DWORD holds: the most it holds is kept
+        Trim(console, page, 2, 2, "4");
+        Assert.Equal(new object[] { 1, unchecked((int)uint.MaxValue) }, Stored());
         Trim(console, page, 0, 0, "");
         Assert.Equal(new object[] { 0, 0 }, Stored());
     }

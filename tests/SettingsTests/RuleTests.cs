@@ -24,6 +24,43 @@ public class RuleTests : TestEnvironment
         }
     }
 
+    [Fact]
+    public void ServiceRepliesSkipRowsShortOfAColumnAndLeaveTheNextRequestFree()
+    {
+        var columns = new System.Collections.Generic.Dictionary<string, int>
+        {
+            { "GET:LISTALL", 21 }, { "GET:LAST10DEVICES", 10 }, { "GET:LAST10FILES", 5 }, { "GET:MOST10DEVICES", 11 }, { "GET:MOST10FILES", 6 }
+        };
+        // each reply: a full row whose capacity (LISTALL column 18) is empty, then a row one column short
+        SiENativeImports.ProcessMessageDelegate service = (string message, ref IntPtr reply, ref int size) =>
+        {
+            string[] row = Enumerable.Repeat("1", columns[message]).ToArray();
+            if (row.Length == 21)
+                row[18] = "";
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(string.Join("\t", row) + "\n" + string.Join("\t", row.Skip(1)));
+            reply = System.Runtime.InteropServices.Marshal.AllocHGlobal(bytes.Length);
+            System.Runtime.InteropServices.Marshal.Copy(bytes, 0, reply, bytes.Length);
+            size = bytes.Length;
+            return 0;
+        };
+        Assert.Equal(0, SiENativeImports.SieStartPipeServer("service", service));
+        try
+        {
+            var registry = new UsbDeviceRegistry();
+            Assert.Equal(0ul, Assert.Single(registry.Load()).deviceCapacity);
+            Assert.Single(registry.LoadLast10Devices());
+            Assert.Single(registry.LoadLast10Files());
+            Assert.Single(registry.LoadMost10Devices(null));
+            Assert.Single(registry.LoadMost10Files(null));
+            Assert.False(registry.IsActive);
+        }
+        finally
+        {
+            SiENativeImports.SieStopPipeServer();
+            GC.KeepAlive(service);
+        }
+    }
+
     private static string[] Sorted(ListViewColumnSorter sorter, params string[][] rows)
     {
         var items = rows.Select(r => new ListViewItem(r)).ToList();

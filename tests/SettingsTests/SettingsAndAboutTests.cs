@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -90,6 +91,38 @@ public class SettingsAndAboutTests : TestEnvironment, IClassFixture<ServiceStand
         Assert.Equal("The password was saved.", Password("other", "", "", "dropped"));
         Assert.True(PasswordKeeper.Instance.IsEmpty);
         Assert.Equal("", PasswordKeeper.Instance.LoadHint());
+    }
+
+    [Fact]
+    public void FailedTriesKeepOneCheckAndEnterInTheHintAfterAChangeLeavesOkClosingTheDialog()
+    {
+        PasswordKeeper.Instance.SetPassword("s3cret");
+        var ui = new UiThread<PasswordManager>(() => new PasswordManager());
+        Button ok = Private.Field<Button>(ui.Form, "MyOKButton");
+        TextBox hint = Private.Field<TextBox>(ui.Form, "HintTextBox");
+        ui.Do(f =>
+        {
+            Private.Field<TextBox>(f, "OldPasswordTextBox").Text = "wrong";
+            ok.Enabled = true;
+            for (int i = 0; i < 3; i++)
+                ok.PerformClick();
+        });
+        var events = (System.ComponentModel.EventHandlerList)typeof(System.ComponentModel.Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ok);
+        Assert.Single(((Delegate)events[typeof(Control).GetField("ClickEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)]).GetInvocationList());
+
+        Assert.Equal("The password was saved.", ui.Read(f =>
+        {
+            Private.Field<TextBox>(f, "OldPasswordTextBox").Text = "s3cret";
+            Private.Field<TextBox>(f, "NewPasswordTextBox1").Text = "other";
+            Private.Field<TextBox>(f, "NewPasswordTextBox2").Text = "other";
+            ok.PerformClick();
+            f.GetType().GetMethod("HintTextBox_KeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { hint, new KeyPressEventArgs('\r') });
+            return Private.Field<Label>(f, "MessageLabel").Text;
+        }));
+        Assert.True(PasswordKeeper.Instance.Loggin("other"));
+        ui.Do(f => ok.PerformClick());
+        Assert.True(ui.Ended(TimeSpan.FromSeconds(10)));
+        PasswordKeeper.Instance.SetPassword("");
     }
 
     /// <summary>Fills the password dialog as a user would, presses OK and returns its message.</summary>
@@ -199,6 +232,8 @@ public class SettingsAndAboutTests : TestEnvironment, IClassFixture<ServiceStand
 
                 string installer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "InstallerStandIn.exe");
                 string offered = null;
+                // first into a folder no one may write in, root included
+                string target = "/sys/" + ProjectSettings.ApplicationInstallerName;
                 Func<Form, bool> messages = console.Answer;
                 console.Answer = form =>
                 {
@@ -209,6 +244,7 @@ public class SettingsAndAboutTests : TestEnvironment, IClassFixture<ServiceStand
                     if (download.Visible)
                     {
                         offered = Private.Field<Label>(update, "DownloadDescription").Text;
+                        update.PathToSave = target ?? update.PathToSave;
                         download.PerformClick();
                         return false;
                     }
@@ -219,6 +255,11 @@ public class SettingsAndAboutTests : TestEnvironment, IClassFixture<ServiceStand
                     run.PerformClick();
                     return true;
                 };
+                using (new UpdateServer("1.2.0.0", port))
+                    console.Call(about, "buttonCheckForUpdates_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "The update could not be downloaded." }, console.TakeMessages());
+                target = null;
+
                 string opened = Environment.GetEnvironmentVariable("SIE_OPEN_LOG");
                 File.Delete(opened);
                 using (new UpdateServer("1.2.0.0", port))
@@ -240,6 +281,35 @@ public class SettingsAndAboutTests : TestEnvironment, IClassFixture<ServiceStand
             if (saved != null)
                 File.Delete(saved);
         }
+    }
+
+    [Fact]
+    public void UpdateCheckTakesAnEmptyAnswerAsNoVersionAndWeighsEachVersionPartWhole()
+    {
+        Assert.False(new SelleTix.Updater(AnswerOnce("")).CheckNewVersion("1.0.0.1"));
+        Assert.True(new SelleTix.Updater(AnswerOnce("1.19.0.0")).CheckNewVersion("1.15.0.0"));
+        Assert.False(new SelleTix.Updater(AnswerOnce("1.9.0.0")).CheckNewVersion("1.15.0.0"));
+    }
+
+    /// <summary>A web server that answers one request with the given body; returns its link.</summary>
+    private static string AnswerOnce(string body)
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        new Thread(() =>
+        {
+            using (TcpClient client = listener.AcceptTcpClient())
+            using (var reader = new StreamReader(client.GetStream()))
+            {
+                while (reader.ReadLine() != "")
+                {
+                }
+                byte[] answer = System.Text.Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Length: " + body.Length + "\r\n\r\n" + body);
+                client.GetStream().Write(answer, 0, answer.Length);
+            }
+            listener.Stop();
+        }) { IsBackground = true }.Start();
+        return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/version.ver";
     }
 
     private static int FreePort()

@@ -69,7 +69,7 @@ namespace PRIDEVIO
 			Languages.LanguagesManager LM= Languages.LanguagesManager.GetInstance();
 
 			SiEMessageBox msg = new SiEMessageBox(btns, MainIcon);
-			msg.Text = LM.Translate("SiEMessageBox", "Caption");
+			msg.Text = String.IsNullOrEmpty(title) ? LM.Translate("SiEMessageBox", "Caption") : title;
 			msg.OkButton.Text = LM.Translate("SiEMessageBox", "Button");
 			if (msg.Owner != null)
 			{
@@ -81,7 +81,7 @@ namespace PRIDEVIO
 			}
 			msg.MessageLabel.Text = text;
 
-			return msg.ShowDialog();
+			try { return msg.ShowDialog(); } finally { msg.Dispose(); }
 		}
 		public static DialogResult Show(string text, string title, MessageBoxButtons btns, MessageBoxIcon icn, bool isDeleting, System.Drawing.Icon MainIcon)
 		{
@@ -101,7 +101,7 @@ namespace PRIDEVIO
 			msg.OkButton.Text = LM.Translate("SiEMessageBox", "Yes");
 			msg.NoButton.Text = LM.Translate("SiEMessageBox", "No");
 			msg.MessageLabel.Text = text;
-			return msg.ShowDialog();
+			try { return msg.ShowDialog(); } finally { msg.Dispose(); }
 		}
 
 		public static DialogResult Show(string text, System.Drawing.Icon MainIcon)

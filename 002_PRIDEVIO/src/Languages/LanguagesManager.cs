@@ -142,7 +142,7 @@ namespace Languages
 
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
-			doc.Load(f);
+			try { doc.Load(f); } finally { f.Close(); }
 			XmlNodeList langs = doc.GetElementsByTagName("Language");
 			int nDefault = PRIDEVIO.ProjectSettings.GetDefaultLanguageIndex;
 			int i = 0;
@@ -180,7 +180,7 @@ namespace Languages
 							break;
 						case "default" :
 							if (n.FirstChild.Value == "Yes")
-							nDefault = i++;
+							nDefault = lang.m_Index;
 							break;
 					}
 					n = n.NextSibling;
@@ -190,7 +190,6 @@ namespace Languages
 				if (isValid)
 					AddLanguage(lang.m_Index, lang.m_Filename, lang.m_Name, lang.m_tld);
 			}
-			f.Close();
 
 			// check for current selected language in registry
 			PRIDEVIO.LiveUpdaterRegistry reg = new PRIDEVIO.LiveUpdaterRegistry();
@@ -215,7 +214,7 @@ namespace Languages
 			TextReader f = File.OpenText(lang.m_Filename);
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
-			doc.Load(f);
+			try { doc.Load(f); } finally { f.Close(); }
 			XmlNodeList groups = doc.GetElementsByTagName("group");
 
 			string group = "";
@@ -241,7 +240,7 @@ namespace Languages
 						case "item" :
 							foreach(XmlAttribute attr in i.Attributes)
 							{
-								if (attr.Name=="name")
+								if (attr.Name=="name" && m_DefaultLanguageItems.ContainsKey(group + "." + attr.Value)==false)
 								{
 									m_DefaultLanguageItems.Add(group + "." + attr.Value,i.FirstChild!=null?i.FirstChild.Value:"");
 									break;
@@ -253,7 +252,6 @@ namespace Languages
 					i = i.NextSibling;
 				}
 			}
-			f.Close();
 			return true;
 		}
 
@@ -271,7 +269,7 @@ namespace Languages
 			TextReader f = File.OpenText(lang.m_Filename);
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
-			doc.Load(f);
+			try { doc.Load(f); } finally { f.Close(); }
 
 			XmlNodeList groups = doc.GetElementsByTagName("group");
 
@@ -310,7 +308,6 @@ namespace Languages
 					i = i.NextSibling;
 				}
 			}
-			f.Close();
 			return true;
 		}
 
@@ -369,6 +366,7 @@ namespace Languages
 				catch (ArgumentException exe)
 				{
 					Console.WriteLine("LanguagesManager.RegisterItem1 - item already exists. " + exe.Message);
+					return false;
 				}
                 return true;
         }
@@ -394,6 +392,7 @@ namespace Languages
 				catch (ArgumentException exe)
 				{
 					Console.WriteLine("LanguagesManager.RegisterItem2 - item already exists. " + exe.Message);
+					return false;
 				}
                 return true;
         }
@@ -420,6 +419,7 @@ namespace Languages
 				catch (ArgumentException exe)
 				{
 					Console.WriteLine("LanguagesManager.RegisterItem3 - item already exists. " + exe.Message);
+					return false;
 				}
                 return true;
         }
@@ -446,6 +446,7 @@ namespace Languages
 				catch (ArgumentException exe)
 				{
 					Console.WriteLine("LanguagesManager.RegisterItem4 - item already exists. " + exe.Message);
+					return false;
 				}
                 return true;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Microsoft.Win32;
 
 namespace PRIDEVIO
@@ -63,7 +64,7 @@ namespace PRIDEVIO
 			object o = HKLM.GetValue("DateForUpdateCheck");
 			if (o != null && o is string) 
 			{
-				date = DateTime.Parse((string)o);
+				DateTime.TryParse((string)o, CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
 			}
 			Close();
 			return true;
@@ -76,7 +77,7 @@ namespace PRIDEVIO
             
 			DateTime date = DateTime.Today.AddDays(nDays);
             
-			String szDate = date.ToString();
+			String szDate = date.ToString(CultureInfo.InvariantCulture);
 			try 
 			{
 				RegistryKey HKLM = SiEKey;

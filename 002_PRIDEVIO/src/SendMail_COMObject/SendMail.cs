@@ -118,13 +118,13 @@ namespace SendMail_COMObject
         {
             try
             {
-                MailMessage oMessage = new MailMessage(from, to);
+                using MailMessage oMessage = new MailMessage(from, to);
                 if (cc != null) oMessage.CC.Add(cc);
                 if (bcc != null) oMessage.Bcc.Add(bcc);
                 oMessage.Subject = subject;
                 oMessage.Body = body;
 
-                SmtpClient smtp = new SmtpClient(SmtpServer);
+                using SmtpClient smtp = new SmtpClient(SmtpServer);
                 if (SmtpAuthRequired) 
                 {
                     smtp.Credentials = new System.Net.NetworkCredential(SmtpUser, SmtpPass);
@@ -133,6 +133,8 @@ namespace SendMail_COMObject
             }
             catch (SmtpException)
             {
+                // the caller (the service, through COM) learns of the failure
+                throw;
             }
         }
 

@@ -118,6 +118,7 @@ namespace PRIDEVIO
             SplashScreenForm spl = new SplashScreenForm();
             spl.Tag = checkForUpdateThread;
             spl.ShowDialog();
+            spl.Dispose();
 
             Languages.LanguagesManager s = Languages.LanguagesManager.GetInstance();
             string res = MessagesStorage.Instance.GetMessage("UPDATER");

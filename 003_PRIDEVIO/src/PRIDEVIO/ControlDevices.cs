@@ -785,7 +785,7 @@ namespace PRIDEVIO
         {
             // The service status is queried each time visibility changes. A stopped or stopping
             // service disables the panel and empties the list.
-            ServiceController controller = new ServiceController(ProjectSettings.ServiceName);
+            using ServiceController controller = new ServiceController(ProjectSettings.ServiceName);
 
             if (controller.Status == ServiceControllerStatus.Stopped ||
                 controller.Status == ServiceControllerStatus.StopPending)

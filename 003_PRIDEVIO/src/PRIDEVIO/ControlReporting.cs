@@ -354,8 +354,8 @@ namespace PRIDEVIO
         }
 
         /// <summary>
-        /// Uses integer halves of the control size. A 581 × 502 control gives X = 290 − 251 = 39
-        /// and Y = 251.
+        /// Uses integer halves of the control size. A 581 × 502 control with a 200 px wide label
+        /// gives X = 290 − 100 = 190 and Y = 251.
         /// </summary>
         private void SetSelectTabLabelToCenter()
         {
@@ -366,7 +366,7 @@ namespace PRIDEVIO
             double mid2 = height1 / 2;
             double w = this.SelectTabLabel.Size.Width;
 
-            double newY = System.Math.Round(mid) - System.Math.Round(mid2);
+            double newY = System.Math.Round(mid) - System.Math.Round(w / 2);
             SelectTabLabel.Location = new Point((int)newY, (int)mid2);
         }
 
@@ -1055,11 +1055,10 @@ namespace PRIDEVIO
             switch (selIdx)
             {
                 case 2:
-                    // The product is a uint and wraps in the default unchecked context. 4 GB gives
-                    // 0 and 5 GB gives 1073741824. Values up to 3 GB are stored as entered.
-                    return (value * 1073741824);
+                    // A DWORD holds less than 4 GB: a larger size is stored as the most it holds.
+                    return (uint)Math.Min((ulong)value * 1073741824, uint.MaxValue);
                 case 1:
-                    return (value * 1048576);
+                    return (uint)Math.Min((ulong)value * 1048576, uint.MaxValue);
                 case 0:
                 default:
                     return (value * 1024);
@@ -1093,9 +1092,9 @@ namespace PRIDEVIO
             // get trim log settings
             switch (selectTrimLogSettings.SelectedIndex)
             {
-                // An empty value becomes 1 before it is converted.
+                // An empty or non-numeric value becomes 1 before it is converted.
                 case 1:		//Days
-                    if (tbTrimValue.Text.Length < 1)
+                    if (tbTrimValue.Text.Length < 1 || !uint.TryParse(tbTrimValue.Text, out _))
                         tbTrimValue.Text = "1";
 
                     // The registry codes do not follow the combo order. By Days (index 1) is
@@ -1106,7 +1105,7 @@ namespace PRIDEVIO
                     dwPurgeValue = DropdownToDays((ushort)selectUnits.SelectedIndex, Convert.ToUInt32(tbTrimValue.Text));
                     break;
                 case 2:		//Size
-                    if (tbTrimValue.Text.Length < 1)
+                    if (tbTrimValue.Text.Length < 1 || !uint.TryParse(tbTrimValue.Text, out _))
                         tbTrimValue.Text = "1";
 
                     dwPurge = 1;
@@ -1209,8 +1208,8 @@ namespace PRIDEVIO
             }
             file.Close();
 
-            // restore sorting
-            LogListView.VirtualListSize = m_devicesLogCache.Initialize(filter, sort);
+            // restore sorting, on the list's own thread
+            LogListView.Invoke(new MethodInvoker(() => LogListView.VirtualListSize = m_devicesLogCache.Initialize(filter, sort)));
         }
 
         private void btnLogExport_Click(object sender, System.EventArgs e)
@@ -1265,7 +1264,7 @@ namespace PRIDEVIO
                 // starts. An existing file is already truncated at this point.
                 File.WriteAllLines(tbExportFileName.Text, new string[] { });
             }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
             {
                 SiEMessageBox.Show(ex.Message, MainForm.MainProjectIcon);
                 // cancel
@@ -1497,7 +1496,7 @@ namespace PRIDEVIO
         private void controlReporting_VisibleChanged(object sender, EventArgs e)
         {
             // acquire service status
-            ServiceController sc = new ServiceController(ProjectSettings.ServiceName);
+            using ServiceController sc = new ServiceController(ProjectSettings.ServiceName);
             // Wired to tabDevices.VisibleChanged. Any state other than stopped or stop pending,
             // including start pending or paused, enables the control and reloads the log with its
             // current filter and sort.
@@ -1848,9 +1847,8 @@ namespace PRIDEVIO
                 LastUsbDevice dev = (LastUsbDevice)Most10DevListView.Items[i].Tag;
 
                 ListViewItem devItem = Most10DevListView.Items[i];
-                // The count is read from the column 0 text. That column must hold a plain integer
-                // of at most 32767, or Convert.ToInt16 throws.
-                arrAccessed[i] = Convert.ToInt16(devItem.Text.ToString());
+                // The count is read from the column 0 text, a plain integer.
+                arrAccessed[i] = Convert.ToInt32(devItem.Text.ToString());
 
                 // Bars are numbered 1 to n from the bottom in the list's current order. A user
                 // sort on the Activity tab therefore changes the order of the graph.
@@ -1871,7 +1869,7 @@ namespace PRIDEVIO
                 LastFilesAccessed file = (LastFilesAccessed)Most10FilesListView.Items[i].Tag;
 
                 ListViewItem devItem = Most10FilesListView.Items[i];
-                arrAccessed[i] = Convert.ToInt16(devItem.Text.ToString());
+                arrAccessed[i] = Convert.ToInt32(devItem.Text.ToString());
 
                 arrFiles[i] = i + 1;
                 filenames[i] = file.m_szFileName;

@@ -331,7 +331,7 @@ namespace PRIDEVIO
 		    int height = primaryScreen.WorkingArea.Height;
 
 		    // avem coordonatele salvate sau sunt locY si locX negative?
-		    if (locX < 0 && locY > 0)
+		    if (locX < 0 && locY >= 0)
 		    {
 		        if (locY + winHeight > height)
 		        {
@@ -345,7 +345,7 @@ namespace PRIDEVIO
 		    {
 		        this.Location = new Point(0, 0);
 		    }// locY negativ
-		    else if (locX > 0 && locY < 0)
+		    else if (locX >= 0 && locY < 0)
 		    {
 		        if (locX + winWidth > width)
 		        {
@@ -753,8 +753,8 @@ namespace PRIDEVIO
             try
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(addsUrl);
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                Stream resStream = response.GetResponseStream();
+                using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                using Stream resStream = response.GetResponseStream();
                 string tmpString = null;
                 int count = 0;
                 do

@@ -112,9 +112,9 @@ namespace PRIDEVIO
         }
         private void ProcessChange(object sender, System.EventArgs e)
         {
-            // The Tag is read from whichever control raised the call, the OK button or the hint
-            // box. Once it is 1, nothing is processed again.
-            if (((Control)sender).Tag != null && (int)((Control)sender).Tag == 1) return;
+            // The OK button's Tag is read, whether OK or Enter in the hint box raised the call.
+            // Once it is 1, nothing is processed again.
+            if (MyOKButton.Tag != null && (int)MyOKButton.Tag == 1) return;
             
             LanguagesManager lngManager = LanguagesManager.GetInstance();
             // if password is empty then set it
@@ -127,6 +127,7 @@ namespace PRIDEVIO
                     MessageLabel.Text = lngManager.Translate("PasswordSettings", "message_passw_no_match");
                     MessageLabel.ForeColor = Color.Red;
                     MyOKButton.Click -= CloseForm;
+                    MyOKButton.Click -= ProcessChange;
                     MyOKButton.Click += ProcessChange;
                     return;
                 }
@@ -140,7 +141,7 @@ namespace PRIDEVIO
                         // the next click closes the dialog.
                         MyOKButton.Click -= ProcessChange;
                         MyOKButton.Click += CloseForm;
-                        ((Control)sender).Tag = 1;
+                        MyOKButton.Tag = 1;
 
                         // The hint is kept only with a non-empty new password. An empty password
                         // clears the stored hint.
@@ -159,6 +160,7 @@ namespace PRIDEVIO
                         MessageLabel.Text = lngManager.Translate("PasswordSettings", "message_passw_error");
                         MessageLabel.ForeColor = Color.Red;
                         MyOKButton.Click -= CloseForm;
+                        MyOKButton.Click -= ProcessChange;
                         MyOKButton.Click += ProcessChange;
                     }
                 }
@@ -172,6 +174,7 @@ namespace PRIDEVIO
                     MessageLabel.Text = lngManager.Translate("PasswordSettings", "message_passw_incorrect");
                     MessageLabel.ForeColor = Color.Red;
                     MyOKButton.Click -= CloseForm;
+                    MyOKButton.Click -= ProcessChange;
                     MyOKButton.Click += ProcessChange;
                     return;
                 }
@@ -181,6 +184,7 @@ namespace PRIDEVIO
                     MessageLabel.Text = lngManager.Translate("PasswordSettings", "message_passw_no_match");
                     MessageLabel.ForeColor = Color.Red;
                     MyOKButton.Click -= CloseForm;
+                    MyOKButton.Click -= ProcessChange;
                     MyOKButton.Click += ProcessChange;
                     return;
                 }
@@ -202,13 +206,14 @@ namespace PRIDEVIO
                         }
                         MyOKButton.Click -= ProcessChange;
                         MyOKButton.Click += CloseForm;
-                        ((Control)sender).Tag = 1;
+                        MyOKButton.Tag = 1;
                     }
                     else// when something goes wrong while changing password
                     {
                         MessageLabel.Text = lngManager.Translate("PasswordSettings", "message_passw_error");
                         MessageLabel.ForeColor = Color.Red;
                         MyOKButton.Click -= CloseForm;
+                        MyOKButton.Click -= ProcessChange;
                         MyOKButton.Click += ProcessChange;
                     }
                 }

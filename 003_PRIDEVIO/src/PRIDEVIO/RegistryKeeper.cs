@@ -65,12 +65,12 @@ namespace PRIDEVIO
 
         public bool ReadValue(string value, ref UInt32 data)
         {
-            Open();
+            if (!Open()) return false;
 
                object o = m_regKey.GetValue(value);
                if ((o != null) && (o is System.Int32))
                {
-                   data = System.Convert.ToUInt32(o);
+                   data = unchecked((uint)(int)o);
                    return true;
                }
             return false;
@@ -98,12 +98,12 @@ namespace PRIDEVIO
 
         public bool ReadValue(string value, ref UInt64 data)
         {
-            Open();
+            if (!Open()) return false;
 
             object o = m_regKey.GetValue(value);
             if ((o != null) && (o is System.Int64))
             {
-                data = System.Convert.ToUInt64(o);
+                data = unchecked((ulong)(long)o);
                 return true;
             }
             return false;
@@ -128,7 +128,7 @@ namespace PRIDEVIO
 
         public bool ReadValue(string value, ref String data)
         {
-            Open();
+            if (!Open()) return false;
 
             object o = m_regKey.GetValue(value);
             if ((o != null) && (o is System.String))

@@ -157,7 +157,7 @@ namespace PRIDEVIO
             }
             msg.MessageLabel.Text = text;
 
-            return msg.ShowDialog();
+            try { return msg.ShowDialog(); } finally { msg.Dispose(); }
         }
         /// <summary>
         /// Yes/No variant. It uses the given title and translated Yes and No texts.
@@ -180,7 +180,7 @@ namespace PRIDEVIO
             msg.NoButton.Text = lngManager.Translate("SiEMessageBox", "No");
             msg.MessageLabel.Text = text;
 
-            return msg.ShowDialog();
+            try { return msg.ShowDialog(); } finally { msg.Dispose(); }
         }
         /// <summary>
         /// Convenience overloads. They show only the OK button with the information layout.

@@ -279,7 +279,7 @@ namespace PRIDEVIO
             foreach (string szDevice in arrReply)
             {
                 String[] arrValues = szDevice.Split(HTABsep);
-                if (arrValues.Length >= 20)
+                if (arrValues.Length >= 21)
                 {
                     UsbDevice dev = new UsbDevice();
 
@@ -310,7 +310,7 @@ namespace PRIDEVIO
 
                     // Capacity stays 0 when the column has no value.
                     dev.deviceCapacity = UInt64.MinValue;
-                    if (arrValues[18] != null)
+                    if (arrValues[18] != "")
                         dev.deviceCapacity = Convert.ToUInt64 (arrValues[18]);
 
                     dev.deviceLetters = arrValues[19];
@@ -349,7 +349,7 @@ namespace PRIDEVIO
             foreach (string szDevice in arrReply)
             {
                 String[] arrValues = szDevice.Split(HTABsep);
-                if (arrValues.Length >= 9)
+                if (arrValues.Length >= 10)
                 {
                     
                     LastUsbDevice dev = new LastUsbDevice();
@@ -404,7 +404,7 @@ namespace PRIDEVIO
             foreach (string szFile in arrReply)
             {
                 String[] arrValues = szFile.Split(HTABsep);
-                if (arrValues.Length >= 4)
+                if (arrValues.Length >= 5)
                 {
 
                     LastFilesAccessed file = new LastFilesAccessed();
@@ -451,7 +451,7 @@ namespace PRIDEVIO
             foreach (string szDevice in arrReply)
             {
                 String[] arrValues = szDevice.Split(HTABsep);
-                if (arrValues.Length >= 10)
+                if (arrValues.Length >= 11)
                 {
                     
                     LastUsbDevice dev = new LastUsbDevice();
@@ -507,7 +507,7 @@ namespace PRIDEVIO
             foreach (string szFile in arrReply)
             {
                 String[] arrValues = szFile.Split(HTABsep);
-                if (arrValues.Length >= 4)
+                if (arrValues.Length >= 6)
                 {
 
                     LastFilesAccessed file = new LastFilesAccessed();

@@ -99,15 +99,18 @@ namespace SelleTix
                     }
 
                 }
-                catch (System.Net.WebException ex)
+                catch (Exception ex) when (ex is WebException || ex is IOException || ex is UnauthorizedAccessException)
                 {
                     string exMsg = ex.Message;
                     MessagesStorage.Instance.SetMessage("UPDATER", "webexception");
+                    // button1_Click looks for the error only in the first 1.5 seconds: a later one closes the dialog here
+                    if (IsHandleCreated) BeginInvoke(new MethodInvoker(() => { if (Visible) CancelDownload_Click(null, null); }));
                 }
 
 
                 finally
                 {
+                    if (webResponse != null) webResponse.Close();
                     if (strResponse != null) strResponse.Close();
                     if (strLocal != null) strLocal.Close();
 
@@ -156,6 +159,8 @@ namespace SelleTix
         {
             cbRemindLater.Enabled = false;
             
+            // an earlier download's outcome must not end this one
+            MessagesStorage.Instance.SetMessage("UPDATER", null);
             thrDownload = new Thread(Download);//downloads, updates UI  
             thrDownload.Start();
 

@@ -13,9 +13,9 @@ namespace SelleTix
         private int newMVersion;
         private int newR1Version;
         private int newR2Version;
-        private int HversionsChars;
-        private int MversionsChars;
-        private int RversionsChars;
+        private long HversionsChars;
+        private long MversionsChars;
+        private long RversionsChars;
         public String versionAvailable
         {
             get
@@ -31,9 +31,10 @@ namespace SelleTix
             newMVersion = 0;
             newR1Version = 0;
             newR2Version = 0;
-            HversionsChars = 1000;
-            MversionsChars = 100;
-            RversionsChars = 10;
+            // a version part is 16 bits: each part outweighs all the parts after it
+            HversionsChars = 65536L * 65536 * 65536;
+            MversionsChars = 65536L * 65536;
+            RversionsChars = 65536;
         }
 
         public String GetUpdaterVersion()
@@ -60,7 +61,7 @@ namespace SelleTix
             String verOnServ = null;
             Uri uri = new Uri(url);
             System.Net.WebRequest req;
-            System.Net.WebResponse resp;
+            System.Net.WebResponse resp = null;
             System.IO.Stream Text;
             System.IO.StreamReader sreader;
             try
@@ -72,8 +73,6 @@ namespace SelleTix
                 // Only the first line of the response is read. It is expected in the form
                 // H.M.R1.R2.
                 verOnServ = sreader.ReadLine();
-                // mono keeps the connection busy until the response is closed, and the download needs both connections a server allows
-                resp.Close();
             }
             catch (System.IO.IOException iiox)
             {
@@ -96,10 +95,16 @@ namespace SelleTix
                 PRIDEVIO.MessagesStorage.Instance.SetMessage("UPDATER", "generic");
                 return false;
             }
+            finally
+            {
+                // mono keeps the connection busy until the response is closed, and the download needs both connections a server allows
+                if (resp != null) resp.Close();
+            }
             req = null;
             // versionAvailable holds the raw server line even when it turns out not to be newer.
             versionOnServer = verOnServ;
-            versions = this.SplitToVersions(verOnServ);
+            // an empty answer has no line: no version, as for an unreadable one
+            versions = this.SplitToVersions(verOnServ ?? "");
             if (versions.Length != 4)
             {
                 return false;
@@ -108,11 +113,11 @@ namespace SelleTix
             newMVersion = versions[1];
             newR1Version = versions[2];
             newR2Version = versions[3];
-            int currentVersionInt = HCurrentVersion * HversionsChars +
+            long currentVersionInt = HCurrentVersion * HversionsChars +
                 MCurrentVersion * MversionsChars +
                 R1CurrentVersion * RversionsChars +
                 R2CurrentVersion;
-            int newVersionInt = newHVersion * HversionsChars + 
+            long newVersionInt = newHVersion * HversionsChars + 
                 newMVersion * MversionsChars + 
                 newR1Version * RversionsChars + 
                 newR2Version;
@@ -150,13 +155,6 @@ namespace SelleTix
                 try
                 {
                 res[curIndex] = Convert.ToInt32(str);
-                // A part above 10 is divided by 10 and rounded up: 15 → 2, 25 → 3, 100 → 10. So
-                // "2.15.0" gives {2, 2, 0, 0}.
-                if (res[curIndex] > 10)
-                {// za da dademe pogolema tezina na H.M.R1.R2
-                    float correction = res[curIndex] / 10f;
-                    res[curIndex] = (int)Math.Ceiling(correction);
-                }
                 }
                 catch (Exception)
                 {
