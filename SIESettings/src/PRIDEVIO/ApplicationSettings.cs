@@ -140,7 +140,7 @@ namespace PRIDEVIO
              return SetOptionString(key, value.ToString());
         }
 
-        public int GetOptionInt2(string key , int defaultValue)
+        public int GetOptionDword(string key , int defaultValue)
         {
             RegistryKey hklm = Registry.LocalMachine;
             string path = ProjectSettings.BaseKeyName;

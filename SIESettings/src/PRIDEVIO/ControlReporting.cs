@@ -359,15 +359,13 @@ namespace PRIDEVIO
         /// </summary>
         private void SetSelectTabLabelToCenter()
         {
-            int width1 = this.Width;
-            double mid = width1 / 2;
+            double midX = this.Width / 2;
 
-            int height1 = this.Height;
-            double mid2 = height1 / 2;
+            double midY = this.Height / 2;
             double w = this.SelectTabLabel.Size.Width;
 
-            double newY = System.Math.Round(mid) - System.Math.Round(w / 2);
-            SelectTabLabel.Location = new Point((int)newY, (int)mid2);
+            double newX = System.Math.Round(midX) - System.Math.Round(w / 2);
+            SelectTabLabel.Location = new Point((int)newX, (int)midY);
         }
 
         //Load the most accessed devices and files for the selected time range
@@ -619,10 +617,10 @@ namespace PRIDEVIO
         }
 
         private void ControlReporting_Load(object sender, System.EventArgs e)
-        {   ServiceController sc1 = new ServiceController(ProjectSettings.ServiceName);
+        {   ServiceController controller = new ServiceController(ProjectSettings.ServiceName);
             // Only a running service gets an initial load. 24h is preselected, and isActivityLoad
             // stays false, so the graphs wait for the Activity tab.
-            switch (sc1.Status)
+            switch (controller.Status)
             {
                 case ServiceControllerStatus.Running:
                     Last24hRadioButton.Checked = true;
@@ -738,7 +736,7 @@ namespace PRIDEVIO
 
         private void Last10FilesListView_ColumnClick(object sender, ColumnClickEventArgs e)
         {
-            ListSort1(e, ref lvwColumnSorterLastFile);
+            ListSort(e, ref lvwColumnSorterLastFile);
 
             // Perform the sort with these new sort options.
             Last10FilesListView.Sort();
@@ -758,7 +756,7 @@ namespace PRIDEVIO
         {
             // pass the column count to the sorter
             lvwColumnSorterMostFile.ColNumber = Most10FilesListView.Columns.Count;
-            ListSort1(e, ref lvwColumnSorterMostFile);
+            ListSort(e, ref lvwColumnSorterMostFile);
 
             // Perform the sort with these new sort options.
             Most10FilesListView.Sort();
@@ -766,7 +764,7 @@ namespace PRIDEVIO
 
         /// <summary>
         /// Clicking the same column reverses the direction. A new column starts ascending.
-        /// ListSort1 repeats this logic for the file sorter type.
+        /// The overload below repeats this logic for the file sorter type.
         /// </summary>
         private void ListSort(ColumnClickEventArgs e, ref ListViewColumnSorterLastDevice lvl)
         {
@@ -791,7 +789,7 @@ namespace PRIDEVIO
             }
         }
 
-        private void ListSort1(ColumnClickEventArgs e, ref ListViewColumnSorterLastFile lvl)
+        private void ListSort(ColumnClickEventArgs e, ref ListViewColumnSorterLastFile lvl)
         {
             // Determine if clicked column is already the column that is being sorted.
             if (e.Column == lvl.SortColumn)
@@ -1332,18 +1330,13 @@ namespace PRIDEVIO
 
             if (res == DialogResult.Yes)
             {
-                string strNewPolicy2;
-                strNewPolicy2 = "GET:CLEARLOG";
-
-                // Create log clare command
-
                 string strMessageExchange;
-                SieServiceCommunicator hc;
-                hc = new SieServiceCommunicator();
+                SieServiceCommunicator communicator;
+                communicator = new SieServiceCommunicator();
 
                 // The service replies with text. An empty reply, or one containing "ERROR", ends
                 // here silently without reloading anything.
-                strMessageExchange = hc.GetReplyTo(strNewPolicy2);
+                strMessageExchange = communicator.GetReplyTo("GET:CLEARLOG");
 
                 if (strMessageExchange.Length < 1 || strMessageExchange.IndexOf("ERROR") != -1)
                     return;

@@ -120,7 +120,7 @@ namespace PRIDEVIO
             return SetOptionString(key, value.ToString());
         }
 
-        public int GetOptionInt2(string key, int defaultValue)
+        public int GetOptionDword(string key, int defaultValue)
         {
             RegistryKey machine = Registry.LocalMachine;
             string baseKeyName = ProjectSettings.BaseKeyName;

@@ -11,13 +11,13 @@ namespace PRIDEVIO
             // The buffer belongs to the instance, so each communicator handles one request at a
             // time.
             m_buf.Remove(0, m_buf.Length);
-            System.Runtime.InteropServices.GCHandle callback_lifetime1;
-            SiENativeImports.ProcessRelpyDelegate deleg1 = new SiENativeImports.ProcessRelpyDelegate(GetReplyFromService);
+            System.Runtime.InteropServices.GCHandle callbackLifetime;
+            SiENativeImports.ProcessRelpyDelegate callback = new SiENativeImports.ProcessRelpyDelegate(GetReplyFromService);
             // The handle keeps the delegate from being collected while native code holds it; it is
             // freed on return, so replies must arrive before SieSendPipeRequest returns.
-            callback_lifetime1 = System.Runtime.InteropServices.GCHandle.Alloc(deleg1);
-            SiENativeImports.SieSendPipeRequest("service", request, deleg1);
-            callback_lifetime1.Free();
+            callbackLifetime = System.Runtime.InteropServices.GCHandle.Alloc(callback);
+            SiENativeImports.SieSendPipeRequest("service", request, callback);
+            callbackLifetime.Free();
             return m_buf.ToString();
         }
 
@@ -29,11 +29,11 @@ namespace PRIDEVIO
         public string SendMessageToNotifier(string request)
         {
             m_buf.Remove(0, m_buf.Length);
-            System.Runtime.InteropServices.GCHandle callback_lifetime1;
-            SiENativeImports.ProcessRelpyDelegate deleg1 = new SiENativeImports.ProcessRelpyDelegate(GetReplyFromService);
-            callback_lifetime1 = System.Runtime.InteropServices.GCHandle.Alloc(deleg1);
-            SiENativeImports.SieSendPipeRequest("notifier", request, deleg1);
-            callback_lifetime1.Free();
+            System.Runtime.InteropServices.GCHandle callbackLifetime;
+            SiENativeImports.ProcessRelpyDelegate callback = new SiENativeImports.ProcessRelpyDelegate(GetReplyFromService);
+            callbackLifetime = System.Runtime.InteropServices.GCHandle.Alloc(callback);
+            SiENativeImports.SieSendPipeRequest("notifier", request, callback);
+            callbackLifetime.Free();
             return m_buf.ToString();
         }
 

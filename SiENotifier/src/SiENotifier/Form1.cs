@@ -53,8 +53,8 @@ namespace SiENotifier
             
             ShowInTaskbar = false;
 
-            ApplicationSettings appSettings2 = new ApplicationSettings();
-            int showTray = appSettings2.GetOptionInt2("mode.tray", 1 );
+            ApplicationSettings appSettings = new ApplicationSettings();
+            int showTray = appSettings.GetOptionDword("mode.tray", 1 );
             if (showTray == 0)
             {
                 notifyIcon1.Visible = false;
