@@ -182,7 +182,7 @@ public class ReportingPageTests : TestEnvironment, IClassFixture<ReportingLog>, 
     {
         ComboBox types = Private.Field<ComboBox>(page, "selectTrimLogSettings");
         console.Ui.Do(f => types.SelectedIndex = type);
-        console.Call(page, "comboBox1_SelectionChangeCommitted", types, EventArgs.Empty);
+        console.Call(page, "selectTrimLogSettings_SelectionChangeCommitted", types, EventArgs.Empty);
         console.Ui.Do(f =>
         {
             if (type > 0)

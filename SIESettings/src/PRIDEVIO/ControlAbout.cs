@@ -57,12 +57,12 @@ namespace PRIDEVIO
 
             //General Settings
             s.RegisterItem("Tab_general_settings.group_version_information", VInfoGroupBox, "Text");
-	        s.RegisterItem("Tab_general_settings.version_text",labelVersion,"Text",new Languages.PARSER(this.groupBox2_VisibleChanged_Wrapper));
+	        s.RegisterItem("Tab_general_settings.version_text",labelVersion,"Text",new Languages.PARSER(this.VInfoGroupBox_VisibleChanged_Wrapper));
             s.RegisterItem("Tab_general_settings.btn_check_for_update", buttonCheckForUpdates,"Text");
             s.RegisterItem("Tab_general_settings.automatic_check_text", labelAutoCheckForUpdates,"Text");
 
             s.RegisterItem("Tab_general_settings.group_purchase",purchase_GroupBox,"Text");
-            s.RegisterItem("Tab_general_settings.days_remaining",DaysRemainingLabel,"Text", new Languages.PARSER(groupBox3_VisibleChanged_wrapper));
+            s.RegisterItem("Tab_general_settings.days_remaining",DaysRemainingLabel,"Text", new Languages.PARSER(purchase_GroupBox_VisibleChanged_wrapper));
             s.RegisterItem("Tab_general_settings.enter_serial_button", EnterSerialButton, "Text");
 
             s.RegisterItem("Tab_general_settings.eula",EULABox,"Text");
@@ -75,13 +75,13 @@ namespace PRIDEVIO
             System.Diagnostics.Process.Start(e.LinkText);
         }
 
-        private bool groupBox2_VisibleChanged_Wrapper()
+        private bool VInfoGroupBox_VisibleChanged_Wrapper()
         {
-            groupBox2_VisibleChanged(null, null);
+            VInfoGroupBox_VisibleChanged(null, null);
             return true;
         }
 
-        private void groupBox2_VisibleChanged(object sender, System.EventArgs e)
+        private void VInfoGroupBox_VisibleChanged(object sender, System.EventArgs e)
         {
             Languages.LanguagesManager s = Languages.LanguagesManager.GetInstance();
             labelVersion.Text = String.Format(s.Translate("Tab_general_settings","version_text"),ProjectSettings.ApplicationVersion);
@@ -192,13 +192,13 @@ namespace PRIDEVIO
             }
         }
 
-        public bool groupBox3_VisibleChanged_wrapper()
+        public bool purchase_GroupBox_VisibleChanged_wrapper()
         {
-            groupBox3_VisibleChanged(null, null);
+            purchase_GroupBox_VisibleChanged(null, null);
             return true;
         }
 
-        private void groupBox3_VisibleChanged(object sender, System.EventArgs e)
+        private void purchase_GroupBox_VisibleChanged(object sender, System.EventArgs e)
         {
             Languages.LanguagesManager t = Languages.LanguagesManager.GetInstance();
             bool appRegistered = LicenseManager.GetAppRegistered();
@@ -237,7 +237,7 @@ namespace PRIDEVIO
         {
             RegisterApplication f = new RegisterApplication();
             f.ShowDialog();
-            groupBox3_VisibleChanged(sender, null);
+            purchase_GroupBox_VisibleChanged(sender, null);
             if (f.getRegSuccess())
             {
                 MainForm mainForm = (MainForm)(ParentForm);

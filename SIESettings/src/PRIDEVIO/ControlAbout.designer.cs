@@ -199,7 +199,7 @@ namespace PRIDEVIO
             this.purchase_GroupBox.TabIndex = 17;
             this.purchase_GroupBox.TabStop = false;
             this.purchase_GroupBox.Text = "Purchase";
-            this.purchase_GroupBox.VisibleChanged += new System.EventHandler(this.groupBox3_VisibleChanged);
+            this.purchase_GroupBox.VisibleChanged += new System.EventHandler(this.purchase_GroupBox_VisibleChanged);
             // 
             // PurchaseButton
             // 
@@ -253,7 +253,7 @@ namespace PRIDEVIO
             this.VInfoGroupBox.TabIndex = 16;
             this.VInfoGroupBox.TabStop = false;
             this.VInfoGroupBox.Text = "Version Information";
-            this.VInfoGroupBox.VisibleChanged += new System.EventHandler(this.groupBox2_VisibleChanged);
+            this.VInfoGroupBox.VisibleChanged += new System.EventHandler(this.VInfoGroupBox_VisibleChanged);
             // 
             // labelAutoCheckForUpdates
             // 

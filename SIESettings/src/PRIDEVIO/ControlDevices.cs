@@ -295,9 +295,9 @@ namespace PRIDEVIO
         /// keys[2] is the reboot flag. The results are written back into the same array because the
         /// caller reads them from there.
         /// </summary>
-        public void UpdateAuthorizedDevicesThread(object obje)
+        public void UpdateAuthorizedDevicesThread(object obj)
         {
-            object[] keys = (object[])obje;
+            object[] keys = (object[])obj;
 
             UsbDeviceList changedDeviceList = (UsbDeviceList)keys[0];
             bool isSuccess = (bool)keys[1];
@@ -579,14 +579,13 @@ namespace PRIDEVIO
         }
         private void deleteHandler(object sender, EventArgs e)
         {
-            bool exitWileLoop = true;
             if (this.listAuthDevs.SelectedItems.Count != 0)
             {
                 //Ask to delete
                 LanguagesManager lm = LanguagesManager.GetInstance();
                 // Deletion through the Del shortcut goes through this confirmation. Nothing
                 // happens when no row is selected.
-                DialogResult dialogResult = SiEMessageBox.Show(lm.Translate("DeleteDevice", "delete_string"), lm.Translate("DeleteDevice", "delete_caption"), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, exitWileLoop, MainForm.MainProjectIcon);
+                DialogResult dialogResult = SiEMessageBox.Show(lm.Translate("DeleteDevice", "delete_string"), lm.Translate("DeleteDevice", "delete_caption"), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, isDeleting: true, MainForm.MainProjectIcon);
                 if (dialogResult == DialogResult.Yes)
                 {
                     // Delete this item 
@@ -597,7 +596,6 @@ namespace PRIDEVIO
                     return;
                 }
             }
-            exitWileLoop = false;
         }
         private void itemDelete(object sender, System.EventArgs e)
         {

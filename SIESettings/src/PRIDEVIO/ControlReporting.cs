@@ -924,7 +924,7 @@ namespace PRIDEVIO
             LogTrimGroupBox_VisibleChanged(sender, e);
         }
 
-        private void comboBox1_SelectionChangeCommitted(object sender, EventArgs e)
+        private void selectTrimLogSettings_SelectionChangeCommitted(object sender, EventArgs e)
         {
             // reload all user interface strings in case language has changed
             LanguagesManager lm = LanguagesManager.GetInstance();
@@ -1139,8 +1139,8 @@ namespace PRIDEVIO
             {
                 case 2:		// days
                     selectTrimLogSettings.SelectedIndex = 1;
-                    comboBox1_SelectionChangeCommitted(selectTrimLogSettings, e);
-                    // comboBox1_SelectionChangeCommitted must run first because it fills
+                    selectTrimLogSettings_SelectionChangeCommitted(selectTrimLogSettings, e);
+                    // selectTrimLogSettings_SelectionChangeCommitted must run first because it fills
                     // selectUnits. Setting SelectedIndex on an empty combo throws
                     // ArgumentOutOfRangeException. SelectionChangeCommitted fires only for user
                     // choices, which is why the handler is called directly here.
@@ -1149,13 +1149,13 @@ namespace PRIDEVIO
                     break;
                 case 1:		// size
                     selectTrimLogSettings.SelectedIndex = 2;
-                    comboBox1_SelectionChangeCommitted(selectTrimLogSettings, e);
+                    selectTrimLogSettings_SelectionChangeCommitted(selectTrimLogSettings, e);
                     selectUnits.SelectedIndex = SizeToDropdown(m_dwTrimLogValue, ref val);
                     tbTrimValue.Text = val.ToString();
                     break;
                 default:
                     selectTrimLogSettings.SelectedIndex = 0;
-                    comboBox1_SelectionChangeCommitted(selectTrimLogSettings, e);
+                    selectTrimLogSettings_SelectionChangeCommitted(selectTrimLogSettings, e);
                     selectUnits.Enabled = false;
                     tbTrimValue.Text = "";
                     tbTrimValue.Enabled = false;
@@ -1319,14 +1319,12 @@ namespace PRIDEVIO
         private void btnClearLog_Click(object sender, System.EventArgs e)
         {
             // confirm clear log
-            bool visible = true;
-
 
             // prompt user for confirmation
             LanguagesManager lm = LanguagesManager.GetInstance();
             DialogResult res = SiEMessageBox.Show(lm.Translate("Tab_general_settings", "ConfirmClearLog"),
                 lm.Translate("Tab_general_settings", "ConfirmClearLogTitle"),
-                MessageBoxButtons.YesNo, MessageBoxIcon.Information, visible, MainForm.MainProjectIcon);
+                MessageBoxButtons.YesNo, MessageBoxIcon.Information, isDeleting: true, MainForm.MainProjectIcon);
 
             if (res == DialogResult.Yes)
             {
@@ -1768,12 +1766,12 @@ namespace PRIDEVIO
             }
         }
 
-        private void SetFontAndLabelOffsetDevOrFiles(ref int fntSze, ref double lblOffset, bool isFileOrDevice)
+        private void SetFontAndLabelOffsetDevOrFiles(ref int fntSze, ref double lblOffset, bool isDevice)
         {
             int length;
 
             // true selects the device list, false the file list.
-            if (isFileOrDevice == true)
+            if (isDevice == true)
                 length = Most10DevListView.Items.Count;
             else
                 length = Most10FilesListView.Items.Count;
@@ -2199,7 +2197,7 @@ namespace PRIDEVIO
             this.selectTrimLogSettings.Name = "selectTrimLogSettings";
             this.selectTrimLogSettings.Size = new System.Drawing.Size(121, 21);
             this.selectTrimLogSettings.TabIndex = 0;
-            this.selectTrimLogSettings.SelectionChangeCommitted += new System.EventHandler(this.comboBox1_SelectionChangeCommitted);
+            this.selectTrimLogSettings.SelectionChangeCommitted += new System.EventHandler(this.selectTrimLogSettings_SelectionChangeCommitted);
             // 
             // LogListView
             // 

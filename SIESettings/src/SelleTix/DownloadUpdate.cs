@@ -103,7 +103,7 @@ namespace SelleTix
                 {
                     string exMsg = ex.Message;
                     MessagesStorage.Instance.SetMessage("UPDATER", "webexception");
-                    // button1_Click looks for the error only in the first 1.5 seconds: a later one closes the dialog here
+                    // DownloadButton_Click looks for the error only in the first 1.5 seconds: a later one closes the dialog here
                     if (IsHandleCreated) BeginInvoke(new MethodInvoker(() => { if (Visible) CancelDownload_Click(null, null); }));
                 }
 
@@ -155,7 +155,7 @@ namespace SelleTix
         }
 
         // when form button  DOWNLOAD clicked then start the Thread to download and update UI
-        private void button1_Click(object sender, EventArgs e)
+        private void DownloadButton_Click(object sender, EventArgs e)
         {
             cbRemindLater.Enabled = false;
             
@@ -316,7 +316,7 @@ namespace SelleTix
             this.DownloadButton.TabIndex = 1;
             this.DownloadButton.Text = "Download now";
             this.DownloadButton.UseVisualStyleBackColor = true;
-            this.DownloadButton.Click += new System.EventHandler(this.button1_Click);
+            this.DownloadButton.Click += new System.EventHandler(this.DownloadButton_Click);
             // 
             // DownloadProgressBar
             // 

@@ -14,14 +14,14 @@ namespace SiENotifier
 		[STAThread]
 		private static void Main(string[] args)
 		{
-			bool flag = false;
+			bool createdNew = false;
 			// The Local prefix scopes the mutex to the current session, so each logged-on user can
 			// run one instance.
 			string name = "Local\\SiENotifier.EE50E11E-A9C6-4039-AE26-1E9B24A372C9";
 			Mutex mutex = null;
 			try
 			{
-				mutex = new Mutex(false, name, out flag);
+				mutex = new Mutex(false, name, out createdNew);
 			}
 			catch (Exception ex)
 			{
@@ -29,7 +29,7 @@ namespace SiENotifier
 				Environment.Exit(0);
 			}
 			// True only when this call created the mutex.
-			if (flag)
+			if (createdNew)
 			{
 				FileInfo fileInfo = new FileInfo(Application.ExecutablePath);
 				// Relative paths resolve against the executable's folder.
