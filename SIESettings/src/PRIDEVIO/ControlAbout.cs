@@ -280,7 +280,7 @@ namespace PRIDEVIO
         private void tabPageAbout_SizeChanged(object sender, System.EventArgs e)
         {
             int newW=((Control)sender).Width;
-            int w = Convert.ToInt32((newW - 93) / 2);
+            int w = (newW - 93) / 2;
             VInfoGroupBox.Width = w;
             HelpGroupBox.Width = w;
 

@@ -197,7 +197,6 @@ namespace PRIDEVIO
 
             if (devList != null)
             {
-                int i = 0;
                 foreach (UsbDevice us in devList)
                 {
                     m_usbDeviceSelected = us;
@@ -270,7 +269,6 @@ namespace PRIDEVIO
                     li.Tag = us;
 
                     listAuthDevs.Items.Add(li);
-                    i++;
                 }
                 // The cached list is replaced only after a successful load. A null result keeps
                 // the previous one and is reported as a busy pipe.

@@ -905,7 +905,7 @@ namespace PRIDEVIO
             // Two equal group boxes with 30 px outer margins and a 33 px gap between them: 93 = 30
             // + 33 + 30 and 63 = 30 + 33. A 573 px tab gives two boxes of 240 px, with the export
             // box at X = 303. Integer division drops the odd pixel.
-            int newWidth = Convert.ToInt32((parentWidth - smallLookMagicNumber) / 2);
+            int newWidth = (parentWidth - smallLookMagicNumber) / 2;
             LogTrimGroupBox.Width = newWidth;
             LogExportGroupBox.Width = newWidth;
             LogExportGroupBox.Left = newWidth + 63;
@@ -989,19 +989,19 @@ namespace PRIDEVIO
             // unit list must keep the order days, weeks, months, years.
             if (days % 365 == 0)
             {
-                value = Convert.ToUInt32(days / 365);
+                value = days / 365;
                 return 3;  // years
             }
 
             if (days % 30 == 0)
             {
-                value = Convert.ToUInt32(days / 30);
+                value = days / 30;
                 return 2;
             }
 
             if (days % 7 == 0)
             {
-                value = Convert.ToUInt32(days / 7);
+                value = days / 7;
                 return 1;
             }
 
@@ -1031,20 +1031,20 @@ namespace PRIDEVIO
         {
             if (size % 1073741824 == 0) // * 1 GB
             {
-                value = Convert.ToUInt32(size / 1073741824);
+                value = size / 1073741824;
                 return 2;
             }
 
             if (size % 1048576 == 0) // * 1 MB
             {
-                value = Convert.ToUInt32(size / 1048576);
+                value = size / 1048576;
                 return 1;
             }
 
             // Sizes that are not whole megabytes fall back to kilobytes, and the remainder is
             // truncated: 1536 bytes shows as 1 KB. Zero shows as 0 GB. The returned index follows
             // the unit order KB, MB, GB.
-            value = Convert.ToUInt32(size / 1024);
+            value = size / 1024;
             return 0;
         }
 
@@ -1839,7 +1839,7 @@ namespace PRIDEVIO
 
                 ListViewItem devItem = Most10DevListView.Items[i];
                 // The count is read from the column 0 text, a plain integer.
-                arrAccessed[i] = Convert.ToInt32(devItem.Text.ToString());
+                arrAccessed[i] = Convert.ToInt32(devItem.Text);
 
                 // Bars are numbered 1 to n from the bottom in the list's current order. A user
                 // sort on the Activity tab therefore changes the order of the graph.
@@ -1860,7 +1860,7 @@ namespace PRIDEVIO
                 LastFilesAccessed file = (LastFilesAccessed)Most10FilesListView.Items[i].Tag;
 
                 ListViewItem devItem = Most10FilesListView.Items[i];
-                arrAccessed[i] = Convert.ToInt32(devItem.Text.ToString());
+                arrAccessed[i] = Convert.ToInt32(devItem.Text);
 
                 arrFiles[i] = i + 1;
                 filenames[i] = file.m_szFileName;

@@ -413,10 +413,9 @@ namespace PRIDEVIO
 				{
 					DisplayUserControl(i);
 					userCheckBoxes[i].Checked = true;
-					UsbDevice usb = device;
-					string serial = usb.serialNumber;
-					string pid = usb.productId.ToString();
-					string vid = usb.vendorId.ToString();
+					string serial = device.serialNumber;
+					string pid = device.productId.ToString();
+					string vid = device.vendorId.ToString();
 					
 					((ControlReporting)userControls[i]).changeTabDevicesIndex(3);
 					((ControlReporting)userControls[i]).LoadLogItems(serial, pid, vid);
@@ -648,7 +647,7 @@ namespace PRIDEVIO
             // "caption_expired" at 0.
             bool registered = LicenseManager.GetAppRegistered();
             // unregistered: show the remaining trial days
-            if (!registered && this != null)
+            if (!registered)
             {
                 // cache remaining days to limit get time calls to 1
                 uint days = LicenseManager.GetAppRemainingDays();
@@ -722,13 +721,11 @@ namespace PRIDEVIO
 		    if (this.userControls[2] is ControlSettings)
 		    {
 		      ControlSettings control = (ControlSettings)this.userControls[2];
-{
 		        // Only true is passed on, so false leaves the setting unchanged.
 		        if (expr == true)
 		        {
 		          control.setShowNotice(expr);
 		        }//end of if
-}
 		    }//end of if
 		  }//end of setcbShowNotice
 

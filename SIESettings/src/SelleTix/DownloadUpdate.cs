@@ -101,7 +101,6 @@ namespace SelleTix
                 }
                 catch (Exception ex) when (ex is WebException || ex is IOException || ex is UnauthorizedAccessException)
                 {
-                    string exMsg = ex.Message;
                     MessagesStorage.Instance.SetMessage("UPDATER", "webexception");
                     // DownloadButton_Click looks for the error only in the first 1.5 seconds: a later one closes the dialog here
                     if (IsHandleCreated) BeginInvoke(new MethodInvoker(() => { if (Visible) CancelDownload_Click(null, null); }));

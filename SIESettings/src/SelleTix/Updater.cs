@@ -74,23 +74,20 @@ namespace SelleTix
                 // H.M.R1.R2.
                 verOnServ = sreader.ReadLine();
             }
-            catch (System.IO.IOException iiox)
+            catch (System.IO.IOException)
             {
-                String msg = iiox.Message;
                 req = null;
                 PRIDEVIO.MessagesStorage.Instance.SetMessage("UPDATER", "ioexception");
                 return false;
             }
-            catch (System.Net.WebException wex)
+            catch (System.Net.WebException)
             {
-                String msg = wex.Message;
                 req = null;
                 PRIDEVIO.MessagesStorage.Instance.SetMessage("UPDATER", "netexception");
                 return false;
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
-                String msg = ex.Message;
                 req = null;
                 PRIDEVIO.MessagesStorage.Instance.SetMessage("UPDATER", "generic");
                 return false;

@@ -60,8 +60,7 @@ namespace PRIDEVIO
 		{
 			if (!IsOpen) Open();
 			if (!IsOpen) return false;
-            RegistryKey HKLM = SiEKey;
-			object o = HKLM.GetValue("DateForUpdateCheck");
+			object o = SiEKey.GetValue("DateForUpdateCheck");
 			if (o != null && o is string) 
 			{
 				DateTime.TryParse((string)o, CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
@@ -80,8 +79,7 @@ namespace PRIDEVIO
 			String szDate = date.ToString(CultureInfo.InvariantCulture);
 			try 
 			{
-				RegistryKey HKLM = SiEKey;
-				HKLM.SetValue("DateForUpdateCheck", szDate);
+				SiEKey.SetValue("DateForUpdateCheck", szDate);
 			}
 			catch (Exception)
 			{
@@ -118,8 +116,7 @@ namespace PRIDEVIO
 
 			try 
 			{
-                RegistryKey HKLM = SiEKey;
-                HKLM.SetValue("AutoCheckForUpdates", enabled?1:0);
+                SiEKey.SetValue("AutoCheckForUpdates", enabled?1:0);
 			}
 			catch (Exception)
 			{
@@ -135,8 +132,7 @@ namespace PRIDEVIO
 			if (!IsOpen) Open();
 			if (!IsOpen) return false;
 
-			RegistryKey HKLM = SiEKey;
-			object o = HKLM.GetValue("AutoCheckForUpdates");
+			object o = SiEKey.GetValue("AutoCheckForUpdates");
 			if (o != null && o is int) 
 			{
 				if ((int)o==1) 
@@ -156,8 +152,7 @@ namespace PRIDEVIO
 
 			try 
 			{
-				RegistryKey HKLM = SiEKey;
-				HKLM.SetValue("LanguageIndex", index);
+				SiEKey.SetValue("LanguageIndex", index);
 			}
 			catch (Exception)
 			{
@@ -173,8 +168,7 @@ namespace PRIDEVIO
 			if (!IsOpen) Open();
 			if (!IsOpen) return -1;
 
-			RegistryKey HKLM = SiEKey;
-			object o = HKLM.GetValue("LanguageIndex");
+			object o = SiEKey.GetValue("LanguageIndex");
 			if (o != null && o is int) 
 			{
 				Close();
@@ -190,8 +184,7 @@ namespace PRIDEVIO
 			{
 				if (!IsOpen) Open();
 				if (!IsOpen) return false;
-				RegistryKey HKLM = SiEKey;
-				object o = HKLM.GetValue("AlwaysShowLog");
+				object o = SiEKey.GetValue("AlwaysShowLog");
 				if (o != null &&  o is int ) 
 				{
 					Close();
@@ -206,8 +199,7 @@ namespace PRIDEVIO
 				if (!this.IsOpen) return;
 				try 
 				{
-                    RegistryKey HKLM = SiEKey;
-					HKLM.SetValue("AlwaysShowLog", Convert.ToInt32(value)); 
+					SiEKey.SetValue("AlwaysShowLog", Convert.ToInt32(value)); 
 				}
 				catch (Exception)
 				{}

@@ -140,8 +140,7 @@ namespace SendMail_COMObject
 
         public void EncryptSmtpPass(string password, out string encryptedPass)
         {
-            byte[] passwordInBytes = new byte[password.Length];
-            passwordInBytes = System.Text.Encoding.Unicode.GetBytes(password);
+            byte[] passwordInBytes = System.Text.Encoding.Unicode.GetBytes(password);
             encryptedPass = Convert.ToBase64String(passwordInBytes);
         }
     }

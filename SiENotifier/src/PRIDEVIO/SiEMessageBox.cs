@@ -1,9 +1,6 @@
-using Microsoft.Win32;
 using System;
-using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Drawing;
-using System.CodeDom.Compiler;
 using System.ComponentModel;
 
 namespace PRIDEVIO
@@ -132,7 +129,7 @@ namespace PRIDEVIO
 		private void OkButton_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			// Escape closes without setting a result, so ShowDialog returns Cancel.
-			if (e.KeyChar == (char)Convert.ToInt32(Keys.Escape))
+			if (e.KeyChar == (char)Keys.Escape)
 			{
 				Close();
 			}

@@ -91,7 +91,7 @@ namespace SiENotifier
                 {
                     Thread.Sleep(500);
                     SiEInterop.PostMessage(
-                        (int)SiEInterop.HWND_BROADCAST,
+                        SiEInterop.HWND_BROADCAST,
                         wParam,
                         IntPtr.Zero,
                         IntPtr.Zero);

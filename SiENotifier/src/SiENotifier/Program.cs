@@ -1,10 +1,6 @@
-using Microsoft.Win32;
 using System;
-using System.CodeDom.Compiler;
 using System.Drawing;
 using System.IO;
-using System.Security.Cryptography;
-using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
 namespace SiENotifier
