@@ -901,11 +901,11 @@ namespace PRIDEVIO
         {
             // calculate width for group boxes and layout
             int parentWidth = ((Control)sender).Width;
-            const int smallLookMagicNumber = 93;
+            const int marginsAndGap = 93;
             // Two equal group boxes with 30 px outer margins and a 33 px gap between them: 93 = 30
             // + 33 + 30 and 63 = 30 + 33. A 573 px tab gives two boxes of 240 px, with the export
             // box at X = 303. Integer division drops the odd pixel.
-            int newWidth = (parentWidth - smallLookMagicNumber) / 2;
+            int newWidth = (parentWidth - marginsAndGap) / 2;
             LogTrimGroupBox.Width = newWidth;
             LogExportGroupBox.Width = newWidth;
             LogExportGroupBox.Left = newWidth + 63;

@@ -13,9 +13,9 @@ namespace SelleTix
         private int newMVersion;
         private int newR1Version;
         private int newR2Version;
-        private long HversionsChars;
-        private long MversionsChars;
-        private long RversionsChars;
+        private long HVersionWeight;
+        private long MVersionWeight;
+        private long R1VersionWeight;
         public String versionAvailable
         {
             get
@@ -32,9 +32,9 @@ namespace SelleTix
             newR1Version = 0;
             newR2Version = 0;
             // a version part is 16 bits: each part outweighs all the parts after it
-            HversionsChars = 65536L * 65536 * 65536;
-            MversionsChars = 65536L * 65536;
-            RversionsChars = 65536;
+            HVersionWeight = 65536L * 65536 * 65536;
+            MVersionWeight = 65536L * 65536;
+            R1VersionWeight = 65536;
         }
 
         public String GetUpdaterVersion()
@@ -110,13 +110,13 @@ namespace SelleTix
             newMVersion = versions[1];
             newR1Version = versions[2];
             newR2Version = versions[3];
-            long currentVersionInt = HCurrentVersion * HversionsChars +
-                MCurrentVersion * MversionsChars +
-                R1CurrentVersion * RversionsChars +
+            long currentVersionInt = HCurrentVersion * HVersionWeight +
+                MCurrentVersion * MVersionWeight +
+                R1CurrentVersion * R1VersionWeight +
                 R2CurrentVersion;
-            long newVersionInt = newHVersion * HversionsChars + 
-                newMVersion * MversionsChars + 
-                newR1Version * RversionsChars + 
+            long newVersionInt = newHVersion * HVersionWeight + 
+                newMVersion * MVersionWeight + 
+                newR1Version * R1VersionWeight + 
                 newR2Version;
             // Only a strictly greater server value counts as newer. An equal or lower value
             // records "old_version".
