@@ -928,11 +928,9 @@ namespace PRIDEVIO
         {
             // reload all user interface strings in case language has changed
             LanguagesManager lm = LanguagesManager.GetInstance();
-            string translatedText = lm.Translate("Tab_general_settings", "TrimLogFileByDaysUnits");
-            string byDays = translatedText;
+            string byDays = lm.Translate("Tab_general_settings", "TrimLogFileByDaysUnits");
 
-            translatedText = lm.Translate("Tab_general_settings", "TrimLogFileBySizeUnits");
-            string bySize = translatedText;
+            string bySize = lm.Translate("Tab_general_settings", "TrimLogFileBySizeUnits");
 
             string[] words;
 

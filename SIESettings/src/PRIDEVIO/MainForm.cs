@@ -752,15 +752,13 @@ namespace PRIDEVIO
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(addsUrl);
                 using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 using Stream resStream = response.GetResponseStream();
-                string tmpString = null;
                 int count = 0;
                 do
                 {
                     count = resStream.Read(buffer, 0, buffer.Length);
                     if (count != 0)
                     {
-                        tmpString = Encoding.UTF8.GetString(buffer, 0, count);
-                        sb.Append(tmpString);
+                        sb.Append(Encoding.UTF8.GetString(buffer, 0, count));
                     }
                 }
                 // any more data to read?
